@@ -1,0 +1,87 @@
+using System;
+using System.Threading.Tasks;
+using Alteza.Mobile.Cross.Core.ViewModels.Base;
+using Alteza.Mobile.Cross.Enum;
+using Alteza.Mobile.Cross.Services.Preference;
+using Alteza.Mobile.Cross.Services.SyncRemoteData;
+using Alteza.Mobile.Cross.ViewModels.Interfaces;
+
+namespace Alteza.Mobile.Cross.ViewModels
+{
+    /// <summary>
+    /// Launch screen that checks for a newer version, then routes to home or to login.
+    /// </summary>
+    public class SplashViewModel : ViewModelBase, IEventPage
+    {
+        private readonly IPreferenceService preferenceService;
+
+        #region constructor
+
+        public SplashViewModel(IPreferenceService preferenceService)
+        {
+            this.preferenceService = preferenceService;
+        }
+        #endregion
+
+        #region methods
+
+        public async Task OnAppering()
+        {
+            try
+            {
+                IsBusy = true;
+
+                //checkear version de app
+                await CheckAppVersion();
+
+                //ciclo de carga para la vista
+                await Task.Delay(TimeSpan.FromMilliseconds(1000));
+            }
+            catch (Exception e)
+            {
+                SendException(e);
+            }
+            finally
+            {
+                // The navigation sits in finally, so the app leaves the splash even when the
+                // version check throws.
+                IsBusy = false;
+
+                //redireccion a las demas vistas
+                if (User != null && !User.Security.IsTokenExpired)
+                    await NavigationService.NavigateToHome();
+                else
+                    await NavigationService.NavigateTo<LoginViewModel>();
+            }
+        }
+
+        private async Task CheckAppVersion()
+        {
+            string os = PhoneService.GetOS();
+            string appLocalVersion = PhoneService.GetVersionBuild();
+
+            if (NetworkService.IsNetworkAvailable)
+            {
+                string appServerVersion = await preferenceService.GetAppVersion(os);
+                // Versions are compared as doubles, so "1.10" is read as 1.1 and counts as lower
+                // than "1.9"; any text that does not parse throws and ends in SendException.
+                if (!String.IsNullOrEmpty(appServerVersion) && Double.Parse(appServerVersion) > Double.Parse(appLocalVersion))
+                {
+                    // Postponing only closes the dialog, and startup carries on either way.
+                    if (await DialogService.ShowConfirm(TranslateService.Get("strNewVersionAvailable"), TranslateService.Get("strNewVersion"), TranslateService.Get("strUpdate"), TranslateService.Get("strPostpone")))
+                    {
+                        if (Android)
+                            PhoneService.OpenUri("https://play.google.com/store/apps/details?id=com.example.trackerapp&hl=es");
+                        else
+                            PhoneService.OpenUri("https://itunes.apple.com/co/app/trackerapp/id000000000?mt=8");
+                    }
+                }
+            }
+            else
+            {
+                ToastService.ShortAlert(TranslateService.Get("strOffline"));
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,14 @@
+using Alteza.Mobile.Infrastructure.Entities.Attributes;
+
+namespace Alteza.Mobile.Infrastructure.Mappers
+{
+	/// <summary>
+	/// Has no members; the constructor does nothing.
+	/// </summary>
+	public class AttributesModel
+	{
+		public AttributesModel()
+		{
+		}
+	}
+}

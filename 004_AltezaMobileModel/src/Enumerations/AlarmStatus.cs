@@ -1,0 +1,21 @@
+namespace Alteza.Mobile.Model.Enumerations
+{
+    public enum AlarmStatus : byte
+    {
+        /// <summary>
+        /// Alarm was attended
+        /// </summary>
+        Attend,
+
+        /// <summary>
+        /// comment state
+        /// </summary>
+        Comment,
+
+        /// <summary>
+        /// alarm is pending
+        /// </summary>
+        Reserve
+    }
+
+}

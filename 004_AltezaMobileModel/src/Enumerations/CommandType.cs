@@ -1,0 +1,10 @@
+namespace Alteza.Mobile.Model.Enumerations
+{
+    public enum CommandType
+    {
+        Default,
+        Interrogate,
+        TurnOff,
+        TurnOn
+    }
+}

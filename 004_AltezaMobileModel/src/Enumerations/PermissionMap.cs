@@ -1,0 +1,17 @@
+using System;
+
+namespace Alteza.Mobile.Model.Enumerations
+{
+    [FlagsAttribute]
+    public enum PermissionMap
+    {
+        Default,
+
+        LoadMap,
+
+        ViewShapes,
+
+        MyLocation
+    }
+
+}

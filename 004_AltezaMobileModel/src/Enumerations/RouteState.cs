@@ -1,0 +1,9 @@
+namespace Alteza.Mobile.Model.Enumerations
+{
+    public enum RouteState
+    {
+        Start,
+        Stop,
+        End
+    }
+}

@@ -1,0 +1,13 @@
+namespace Alteza.Mobile.Model.Enumerations
+{
+    public enum SafetyRouteState
+    {
+        Active,
+        OnRoute,
+        Finish,
+        Init,
+        PossibleDetour,
+        Detour,
+        NoSignal
+    }
+}

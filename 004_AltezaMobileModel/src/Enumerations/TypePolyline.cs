@@ -1,0 +1,8 @@
+namespace Alteza.Mobile.Model.Enumerations
+{
+    public enum TypePolyline : byte
+    {
+        Route,
+        RoutePart
+    }
+}

@@ -1,0 +1,14 @@
+namespace Alteza.Mobile.Model.Enumerations
+{
+    public enum VehicleState
+    {
+        All,
+        NoSignal,
+        Stop,
+        Off,
+        OnMoving,
+        InitialPoint,
+        EndPoint,
+        NoReport
+    }
+}
