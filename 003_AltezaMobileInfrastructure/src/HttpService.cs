@@ -307,7 +307,7 @@ namespace Alteza.Mobile.Infrastructure
 
         #endregion
 
-        public static string UrlServiceFormatter(string urlWebApi)
+        public static string UrlServiceFormatter(this string urlWebApi)
         {
             string endPoint = urlWebApi;
             if (endPoint.Length > 0 && endPoint.LastIndexOf('/') == endPoint.Length - 1)

@@ -1,5 +1,3 @@
-using Alteza.Mobile.Infrastructure.Entities.Attributes;
-
 namespace Alteza.Mobile.Infrastructure.Mappers
 {
 	/// <summary>

@@ -8,13 +8,12 @@ using Alteza.Mobile.Model.Alarm;
 using Alteza.Mobile.Model.Dto;
 using Alteza.Mobile.Model.Enumerations;
 using Alteza.Mobile.Model.Map;
-using Alteza.Mobile.Infrastructure.Entities.Common;
 
 namespace Alteza.Mobile.Infrastructure.Mappers
 {
 	internal static class MapperAlarms
 	{
-		public static AlarmAttendModel ConvertToAttendModel(AlarmAttendResponse alarmAttendResponse)
+		public static AlarmAttendModel ConvertToAttendModel(this AlarmAttendResponse alarmAttendResponse)
 			=> new AlarmAttendModel
 			{
 				BusinessName = alarmAttendResponse.BusinessName,
@@ -48,7 +47,7 @@ namespace Alteza.Mobile.Infrastructure.Mappers
 			return alarms;
 		}
 
-		public static ObservableCollection<AlarmModelV2> MapToEntity(List<AlarmResponseV2> alarmResponses)
+		public static ObservableCollection<AlarmModelV2> MapToEntity(this List<AlarmResponseV2> alarmResponses)
 		{
 			var alarms = new ObservableCollection<AlarmModelV2>();
 
@@ -114,7 +113,7 @@ namespace Alteza.Mobile.Infrastructure.Mappers
 		/// Same mapping as the list overload for a single alarm; Detail, First, Last, their
 		/// Coordinates and DetailStatus must all be non-null.
 		/// </summary>
-		public static AlarmModelV2 MapToEntity(AlarmResponseV2 alarmResponse)
+		public static AlarmModelV2 MapToEntity(this AlarmResponseV2 alarmResponse)
 		{
 			var status = (AlarmStatus)(byte)alarmResponse.DetailStatus.Status;
 
@@ -166,7 +165,7 @@ namespace Alteza.Mobile.Infrastructure.Mappers
 			return model;
 		}
 
-		public static AlarmModel MapToEntity(AlarmResponse model)
+		public static AlarmModel MapToEntity(this AlarmResponse model)
 		{
 			// Null when the server sent no annotations, so Comment below falls back to an empty
 			// string.
@@ -213,7 +212,7 @@ namespace Alteza.Mobile.Infrastructure.Mappers
 		/// <summary>
 		/// Any language other than "en" gets the Spanish text for both Description and Message.
 		/// </summary>
-		public static AlarmModel MapToEntity(AlertResponse model, string language)
+		public static AlarmModel MapToEntity(this AlertResponse model, string language)
 			=> new AlarmModel
 			{
 				Address = model.Address,
@@ -240,7 +239,7 @@ namespace Alteza.Mobile.Infrastructure.Mappers
 				Deleted = model.Deleted
 			};
 
-		internal static OperationAlarmDto ConvertToDto(List<string> alarmsId, string userName)
+		internal static OperationAlarmDto ConvertToDto(this List<string> alarmsId, string userName)
 			=> new OperationAlarmDto
 			{
 				AlarmsId = alarmsId,
@@ -439,7 +438,7 @@ namespace Alteza.Mobile.Infrastructure.Mappers
 			return new AlarmAttendMessage
 			{
 				Alarms = alarmAttendMessageResponse.Alarms,
-				Source = alarmAttendMessageResponse.Source,
+				Source = (AlarmAttendMessage.Type)alarmAttendMessageResponse.Source,
 				Status = new AlarmDetailStatus
 				{
 					UserName = alarmAttendMessageResponse.Status.UserName,

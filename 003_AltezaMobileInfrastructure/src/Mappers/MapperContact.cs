@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Linq;
 using Alteza.Mobile.Infrastructure.Entities;
-using Alteza.Mobile.Infrastructure.Entities.Fines;
 using Alteza.Mobile.Model.Contact;
 
 

@@ -26,7 +26,7 @@ namespace Alteza.Mobile.Infrastructure.Mappers
         /// <summary>Maps to entity.</summary>
         /// <param name="response">The response.</param>
         /// <returns>List&lt;GroupModel&gt;.</returns>
-        public static List<GroupModel> MapToEntity(List<GroupResponse> response)
+        public static List<GroupModel> MapToEntity(this List<GroupResponse> response)
         {
             List<GroupModel> list = new List<GroupModel>();
             // A null or empty input gives an empty list, never null; a null element inside the

@@ -8,14 +8,14 @@ namespace Alteza.Mobile.Infrastructure.Mappers
     /// <summary>
     /// Class MenuCountry.
     /// </summary>
-    internal class MapperMenuCountry
+    internal static class MapperMenuCountry
     {
         /// <summary>
         /// Maps to entity.
         /// </summary>
         /// <param name="model">The model.</param>
         /// <returns>ObservableCollection&lt;MenuCountryModel&gt;.</returns>
-        public static ObservableCollection<MenuCountryModel> MapToEntity(MenuCountryResponse model)
+        public static ObservableCollection<MenuCountryModel> MapToEntity(this MenuCountryResponse model)
         {
             // A new collection is built on every call, so the caller's bindings must be pointed at
             // the returned instance.

@@ -9,7 +9,7 @@ namespace Alteza.Mobile.Infrastructure.Mappers
 {
     internal static class MapperVehicles
     {
-        public static List<EventModel> MapToEntity(List<EventVehicleResponse> models)
+        public static List<EventModel> MapToEntity(this List<EventVehicleResponse> models)
         {
             var list = new List<EventModel>();
             if (models != null && models.Any())
@@ -22,7 +22,7 @@ namespace Alteza.Mobile.Infrastructure.Mappers
             return list;
         }
 
-        public static EventModel MapToEntity(EventVehicleResponse model)
+        public static EventModel MapToEntity(this EventVehicleResponse model)
         {
             return new EventModel()
             {

@@ -1,5 +1,4 @@
 using Alteza.Mobile.Model.Configuration;
-using Alteza.Mobile.Model;
 
 namespace Alteza.Mobile.Model.Configuration
 {

@@ -74,12 +74,55 @@ namespace Alteza.Mobile.Model.Configuration
             };
 
             KeyWarning = new string[] { "demousa", "ios" };
-            GetTestSettings("prod");
+            GetTestSettings(Environment.GetEnvironmentVariable("ALTEZA_ENVIRONMENT") ?? "prod");
 
         }
 
         public void GetTestSettings(string environment)
         {
+            if (environment.ToLower() == "local")
+            {
+                // Every service goes to the server stand-in (stubs/Server) on this machine, one
+                // path prefix per service, each keeping the real path after the host.
+                var local = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("ALTEZA_LOCAL_PORT") ?? "5080");
+                this.Services.Alarm = local + "/alarm/api/";
+                this.Services.UserMonolith = local + "/usermonolith/api/";
+                this.Services.CountryManager = local + "/countrymanager/api/";
+                this.Services.Invoice = local + "/invoice/api/v1/";
+                this.Services.User = local + "/user/api";
+                this.Services.Location = local + "/location/api/";
+                this.Services.Alerts = local + "/alerts/services/api/";
+                this.Services.App = local + "/app/Api/";
+                this.Services.Bitacora = local + "/bitacora/api/";
+                this.Services.Command = local + "/command/services/api/";
+                this.Services.Counter = local + "/counter/NwIndicadorUso/api/";
+                this.Services.CurrentLocation = local + "/google/maps/api/geocode/json?";
+                this.Services.Faqs = local + "/invoice/ui/Pdf/PREGUNTAS_FRECUENTES.pdf";
+                this.Services.FuelManagement = local + "/fuel/api/";
+                this.Services.GoogleDirections = local + "/google/maps/api/directions/json?";
+                this.Services.GooglePlacesSearch = local + "/google/maps/api/place/";
+                this.Services.GooglePlacesAlteza = local + "/googleproxy/api/place/";
+                this.Services.GooglePlaces = local + "/googleproxy/api/place/complete";
+                this.Services.GooglePlacesV2 = local + "/googleproxy/api/place/search";
+                this.Services.KeyCloak = local + "/keycloak/auth/realms/alteza-base/protocol/openid-connect/token";
+                this.Services.Notification = local + "/notification/api/";
+                this.Services.Route = local + "/route/services/api/";
+                this.Services.Security = local + "/security/api";
+                this.Services.TrafficControl = local + "/trafficcontrol/api/";
+                this.Services.UiContainer = local + "/uicontainer/services/api/";
+                this.Services.PlaceToPay = local + "/placetopay/web/";
+                this.Services.PlaceToPayFaqs = local + "/invoice/ui/Pdf/PREGUNTAS_FRECUENTES.pdf";
+                this.Services.PlaceToPayHistory = local + "/invoice/ui/app/main.html#!/history?document=";
+                this.Services.Alteza = local + "/alteza/";
+                this.Services.GoogleCurrentLocation = local + "/google/maps/api/geocode/json?";
+                this.Services.Feedback = local + "/feedback/";
+                this.Services.GoogleSnapToRoad = local + "/roads/v1/snapToRoads";
+                this.Services.SafetyRoute = local + "/safetyroute/api";
+                this.Services.SafetyRouteStorage = local + "/storage";
+                this.Services.SafetyRouteStorageKey = "?sv=local";
+                RealTimeHub = local + "/pusher/LocationTracking";
+                RealTimeAlarmHub = local + "/alarmspusher/AlarmsHub";
+            }
             if (environment.ToLower() == "test")
             {
 

@@ -15,7 +15,14 @@ namespace Alteza.Mobile.Model.Enumerations
         /// <summary>
         /// alarm is pending
         /// </summary>
-        Reserve
+        Reserve,
+
+        New,
+        InProgress,
+        Identified,
+        Closed,
+        OnService,
+        Attended = Attend
     }
 
 }

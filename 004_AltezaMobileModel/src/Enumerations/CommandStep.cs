@@ -69,6 +69,26 @@ namespace Alteza.Mobile.Model.Enumerations
         /// <summary>
         /// The vehicle is in an unauthorized speed to execute the command
         /// </summary>
-        NotAllowedSpeed
+        NotAllowedSpeed,
+        /// <summary>
+        /// Commands a command screen is opened to run, then the steps it goes through. The names
+        /// after Error are further names of the steps above.
+        /// </summary>
+        Interrogate,
+        LocationMethod,
+        MessageType,
+        BlockVehicle,
+        Wait,
+        FindVehicle,
+        RetryService,
+        Error,
+        TurnOffVehicleExecute = Off,
+        TurnOff = Off,
+        TurnOnVehicleExecute = On,
+        TurnOn = On,
+        TurnOffVehicle = TurningOff,
+        Unblocked = NotOff,
+        TurnOnVehicle = TurningOn,
+        Blocked = NotOn
     }
 }

@@ -2,7 +2,10 @@ namespace Alteza.Mobile.Model.Enumerations
 {
     public enum Modules
     {
-        Alarms
+        Alarms,
+        Application,
+        Alarm = Alarms,
+        Monitoring = Alarms
     }
 
     public enum OriginAlarm

@@ -8,6 +8,7 @@ namespace Alteza.Mobile.Model.Enumerations
         Init,
         PossibleDetour,
         Detour,
-        NoSignal
+        NoSignal,
+        Deactivated
     }
 }

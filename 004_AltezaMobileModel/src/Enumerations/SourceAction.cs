@@ -7,7 +7,20 @@ namespace Alteza.Mobile.Model.Enumerations
         LocationPage,
         DetailVehicle,
         MapLocation,
-        Map
+        Map,
 
+        /// <summary>
+        /// How the vehicle sync treats live updates and command replies for the screen on show;
+        /// each screen's own name stands for one of these.
+        /// </summary>
+        Safety,
+        Events,
+        Home,
+        NotClassified,
+        HomeContent = Events,
+        Location = Events,
+        ViewDetail = NotClassified,
+        Satellite = NotClassified,
+        ExecuteCommand = NotClassified
     }
 }

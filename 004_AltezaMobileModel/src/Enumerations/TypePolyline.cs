@@ -3,6 +3,9 @@ namespace Alteza.Mobile.Model.Enumerations
     public enum TypePolyline : byte
     {
         Route,
-        RoutePart
+        RoutePart,
+        Complete = Route,
+        SINGLELINE = Route,
+        Part = RoutePart
     }
 }

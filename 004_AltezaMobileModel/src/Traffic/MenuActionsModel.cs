@@ -6,14 +6,21 @@ namespace Alteza.Mobile.Model.Traffic
     {
         /// <summary>
         /// Backed by a byte, and values follow declaration order from 0. Reordering the members
-        /// changes stored numbers.
+        /// changes stored numbers. The upper-case names and the View names are those the menu
+        /// builder and the detail screen use for the same actions.
         /// </summary>
         public enum CommandType : byte
         {
             AssignRoute,
             FinishRoute,
             RouteHistory,
-            Indications
+            Indications,
+            ASSIGN_ROUTE = AssignRoute,
+            END_ROUTE = FinishRoute,
+            ROUTE_HISTORY = RouteHistory,
+            ViewHistory = RouteHistory,
+            DIRECTIONS = Indications,
+            ViewIndicators = Indications
         }
 
         string icon;

@@ -11,7 +11,6 @@ using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
 using Alteza.Mobile.Infrastructure.Exceptions;
-using Alteza.Mobile.Infrastructure.DataBase;
 
 namespace Alteza.Mobile.Infrastructure.Repositories.Alarm
 {
@@ -42,8 +41,8 @@ namespace Alteza.Mobile.Infrastructure.Repositories.Alarm
         {
             TimeSpan time = TimeSpan.FromSeconds(10);
 
-            // The dto is sent empty, so alarmId and security are not part of the request.
-            OperationAlarmDto dto = new OperationAlarmDto();
+            // The dto carries the alarm id and the user name, as the read call does.
+            OperationAlarmDto dto = new List<string> { alarmId }.ConvertToDto(security.UserName);
 
             RestHttpResponse<string> response = HttpService.Post<string>($"{urlAlarm}/Alarm/delete", dto, time).Result;
             if (response.IsException)

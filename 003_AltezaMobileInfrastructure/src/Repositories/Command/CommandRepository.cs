@@ -1,6 +1,5 @@
 using Flurl;
 using Alteza.Mobile.Infrastructure.Entities;
-using Alteza.Mobile.Infrastructure.Enums;
 using Alteza.Mobile.Infrastructure.Exceptions;
 using Alteza.Mobile.Infrastructure.Mappers;
 using Alteza.Mobile.Model.Configuration;

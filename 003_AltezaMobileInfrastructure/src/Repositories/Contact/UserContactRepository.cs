@@ -34,7 +34,7 @@ namespace Alteza.Mobile.Infrastructure.Repositories.Contact
         {
             var timeSpan = TimeSpan.FromSeconds(8);
             // A null customer id removes the query parameter instead of sending it empty.
-            var url = (urlContacts + "/api/v2/oauth/Contact")
+            var url = (urlContacts + "/v2/oauth/Contact")
                     .SetQueryParam("customerId", user.CustomerId,
                         Flurl.NullValueHandling.Remove);
 
@@ -61,7 +61,6 @@ namespace Alteza.Mobile.Infrastructure.Repositories.Contact
 
             // Creation is given twelve seconds, four more than the other contact calls.
             var timeSpan = TimeSpan.FromSeconds(12);
-            // Unlike GetContacts, this path has no "/api" prefix.
             var url = urlContacts + $"/v2/oauth/Contact/";
             var userContactRequest = MapperUserContact.MapToResponse(contact, user);
 

@@ -37,7 +37,7 @@ namespace Alteza.Mobile.Infrastructure.Repositories.Counter
             return Task.FromResult(restResponse.Data);
         }
 
-        public Task SendCounter(Counter counter)
+        public Task SendCounter(Model.Analytics.Counter counter)
         {
             // Counters are accepted and dropped; nothing is sent.
             return Task.CompletedTask;

@@ -33,5 +33,20 @@ namespace Alteza.Mobile.Infrastructure.Repositories.Notification
             return found;
         }
 
+        /// <summary>
+        /// Deletes every registration of the tag whose PnsHandle is the device token.
+        /// </summary>
+        public async Task Unregister(string deviceToken, string tag)
+        {
+            var registerDevices = await notificationHub.GetRegistrationsByTagAsync(tag, int.MaxValue);
+            foreach (var registrationDescription in registerDevices)
+            {
+                if (registrationDescription.PnsHandle == deviceToken)
+                {
+                    await notificationHub.DeleteRegistrationAsync(registrationDescription);
+                }
+            }
+        }
+
     }
 }

@@ -3,7 +3,6 @@ using Alteza.Mobile.Infrastructure.Repositories.Preference;
 using Alteza.Mobile.Model.Configuration;
 using Alteza.Mobile.Model.Dto;
 using Alteza.Mobile.Model.Login;
-using Alteza.Mobile.Model.Location;
 using Alteza.Mobile.Model.Preference;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -50,6 +50,25 @@ namespace Alteza.Mobile.Infrastructure.Repositories.SafetyRoute
             return Task.FromResult(data);
         }
 
+        public Task<SafetyRouteDto> GetRoute(UserModel security, int idRoute)
+        {
+            var url = $"{this.urlSafetyRouteApi}/v1/SafetyRoute/{idRoute}";
+            var timeout = TimeSpan.FromSeconds(4);
+            var headers = new Dictionary<string, string>();
+            if (security.Security.TokenKeyCloak.Token != null)
+            {
+                headers.Add("Authorization", "bearer " + security.Security.TokenKeyCloak.Token);
+            }
+
+            var httpResponse = HttpService.Get<SafetyRouteDto>(url, headers, timeout).Result;
+            if (httpResponse.IsException)
+            {
+                throw httpResponse.Exception;
+            }
+
+            return Task.FromResult(httpResponse.Data);
+        }
+
         public Task DeActivateRoute(UserModel security, int idRoute)
         {
             var url = $"{this.urlSafetyRouteApi}/v1/SafetyRoute/{idRoute}";

@@ -203,7 +203,7 @@ namespace Alteza.Mobile.Infrastructure.Repositories.TrafficControl
             // input.
             var encodedString = WebUtility.UrlEncode(data.Input);
 
-            var url = $"{urlGooglePlacesDirect}autocomplete/json?".SetQueryParams(new
+            var url = $"{urlGooglePlacesDirect}/autocomplete/json?".SetQueryParams(new
             {
                 input = encodedString,
                 key,
