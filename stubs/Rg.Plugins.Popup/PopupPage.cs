@@ -15,5 +15,8 @@ namespace Rg.Plugins.Popup.Pages
             get => (IPopupAnimation)GetValue(AnimationProperty);
             set => SetValue(AnimationProperty, value);
         }
+
+        // A popup is not a modal page: back dismisses it unless the page itself handles back.
+        protected override bool OnBackButtonPressed() => false;
     }
 }

@@ -6,6 +6,8 @@ using Xamarin.Forms.Platform.Android;
 using ToolTip = Com.Tomergoldst.Tooltips.ToolTip;
 using Color = Android.Graphics.Color;
 
+[assembly: Xamarin.Forms.ResolutionGroupName("Alteza.Mobile")]
+[assembly: Xamarin.Forms.ExportEffect(typeof(Alteza.Mobile.Droid.Effects.DroidTooltipEffect), "TooltipEffect")]
 namespace Alteza.Mobile.Droid.Effects
 {
     /// <summary>

@@ -47,9 +47,9 @@ namespace Alteza.Mobile.Droid.Services
             Activity ctx = MainActivity.ActivityContext;
 
             if (isLocationSettings)
-                ctx.StartActivity(new Intent(Android.Provider.Settings.ActionApplicationSettings));
-            else
                 ctx.StartActivity(new Intent(Android.Provider.Settings.ActionLocationSourceSettings));
+            else
+                ctx.StartActivity(new Intent(Android.Provider.Settings.ActionApplicationSettings));
         }
 
         /// <summary>

@@ -1479,6 +1479,12 @@ namespace Alteza.Mobile.Cross.Resources {
             }
         }
         
+        internal static string strNotLocationVehicles {
+            get {
+                return ResourceManager.GetString("strNotLocationVehicles", resourceCulture);
+            }
+        }
+        
         internal static string strNotOffDescription {
             get {
                 return ResourceManager.GetString("strNotOffDescription", resourceCulture);
@@ -2046,6 +2052,18 @@ namespace Alteza.Mobile.Cross.Resources {
         internal static string strSafetyRouteSafeWord2 {
             get {
                 return ResourceManager.GetString("strSafetyRouteSafeWord2", resourceCulture);
+            }
+        }
+        
+        internal static string strSafetyRouteSafeWord3 {
+            get {
+                return ResourceManager.GetString("strSafetyRouteSafeWord3", resourceCulture);
+            }
+        }
+        
+        internal static string strSafetyRouteSafeWord4 {
+            get {
+                return ResourceManager.GetString("strSafetyRouteSafeWord4", resourceCulture);
             }
         }
         

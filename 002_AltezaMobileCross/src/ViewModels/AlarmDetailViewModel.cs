@@ -1,17 +1,14 @@
 using Alteza.Mobile.Cross.Command;
 using Alteza.Mobile.Cross.Core.ViewModels.Base;
 using Alteza.Mobile.Cross.Enum;
-using Alteza.Mobile.Cross.Localizations;
 using Alteza.Mobile.Cross.Services.Alarm;
 using Alteza.Mobile.Cross.Services.BoundedContext;
-using Alteza.Mobile.Cross.Services.Identity;
 using Alteza.Mobile.Cross.ViewModels.Base;
 using Alteza.Mobile.Cross.Views;
 using Alteza.Mobile.Model.Alarm;
 using Alteza.Mobile.Model.Dto;
 using Alteza.Mobile.Model.Enumerations;
 using Alteza.Mobile.Model.Login;
-using Alteza.Mobile.Model.MonitorSecurity;
 using Alteza.Mobile.Model.Notification;
 using System;
 using System.Linq;

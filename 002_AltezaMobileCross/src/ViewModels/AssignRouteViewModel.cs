@@ -3,6 +3,7 @@ using Alteza.Mobile.Cross.Core.ViewModels.Base;
 using Alteza.Mobile.Cross.Enum;
 using Alteza.Mobile.Cross.Services.TrafficControl;
 using Alteza.Mobile.Model.Dto;
+using Alteza.Mobile.Model.Enumerations;
 using Alteza.Mobile.Model.Traffic;
 using Alteza.Mobile.Model.Vehicle;
 using System;

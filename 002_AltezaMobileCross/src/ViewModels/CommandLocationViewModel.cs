@@ -4,7 +4,6 @@ using Alteza.Mobile.Cross.Services.Vehicle;
 using Alteza.Mobile.Model.Dto;
 using Alteza.Mobile.Model.Enumerations;
 using Alteza.Mobile.Model.Vehicle;
-using Alteza.Mobile.Resources;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;

@@ -7,7 +7,6 @@ using Alteza.Mobile.Cross.Resources;
 using Alteza.Mobile.Cross.Services.Invoice;
 using Alteza.Mobile.Cross.Services.ShowMessage;
 using Alteza.Mobile.Cross.ViewModels.Interfaces;
-using Alteza.Mobile.Infrastructure.Messages;
 using Alteza.Mobile.Model.Configuration;
 using Alteza.Mobile.Model.Contact;
 using Alteza.Mobile.Model.Dto;

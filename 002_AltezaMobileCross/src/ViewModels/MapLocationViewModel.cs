@@ -3,7 +3,7 @@ using Alteza.Mobile.Cross.Command;
 using Alteza.Mobile.Cross.Controls.ViewModels;
 using Alteza.Mobile.Cross.Core.ViewModels.Base;
 using Alteza.Mobile.Cross.Enum;
-using Alteza.Mobile.Cross.Helpers;
+using Alteza.Mobile.Infrastructure.Helpers;
 using Alteza.Mobile.Cross.Services.Security;
 using Alteza.Mobile.Cross.Services.Vehicle;
 using Alteza.Mobile.Cross.ViewModels.Interfaces;

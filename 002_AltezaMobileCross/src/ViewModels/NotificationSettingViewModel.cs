@@ -9,7 +9,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using static Alteza.Mobile.Cross.Application.Startup;
 
 namespace Alteza.Mobile.Cross.ViewModels
 {

@@ -1,4 +1,3 @@
-using Alteza.Mobile.Cross.Application;
 using Alteza.Mobile.Cross.Core.ViewModels.Base;
 using Alteza.Mobile.Cross.Enum;
 using Alteza.Mobile.Cross.ViewModels.Interfaces;

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Alteza.Mobile.Cross.Command;
-using Alteza.Mobile.Cross.Core.Navigation;
 using Alteza.Mobile.Cross.Core.ViewModels.Base;
 using Alteza.Mobile.Cross.Services.TrafficControl;
 using Alteza.Mobile.Model.Traffic;

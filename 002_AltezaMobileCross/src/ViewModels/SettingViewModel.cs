@@ -111,7 +111,7 @@ namespace Alteza.Mobile.Cross.ViewModels
             {
                 // Failures are logged without a toast, so a failed background load does not
                 // interrupt the user.
-                SendException(e, errorToast: false);
+                SendException(e, notify: false);
             }
         }
 
@@ -178,7 +178,7 @@ namespace Alteza.Mobile.Cross.ViewModels
             }
             catch (Exception e)
             {
-                SendException(e, errorToast: false);
+                SendException(e, notify: false);
             }
         }
 

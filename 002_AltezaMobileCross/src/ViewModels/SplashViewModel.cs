@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Alteza.Mobile.Cross.Core.ViewModels.Base;
 using Alteza.Mobile.Cross.Enum;
 using Alteza.Mobile.Cross.Services.Preference;
-using Alteza.Mobile.Cross.Services.SyncRemoteData;
 using Alteza.Mobile.Cross.ViewModels.Interfaces;
 
 namespace Alteza.Mobile.Cross.ViewModels

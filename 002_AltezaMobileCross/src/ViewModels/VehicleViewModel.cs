@@ -409,7 +409,7 @@ namespace Alteza.Mobile.Cross.ViewModels {
                     }
                 }
                 catch (Exception exception) {
-                    SendException(exception, showMessage: true);
+                    SendException(exception, notify: true);
                 }
                 finally {
                     HideProgressDialog();
@@ -619,7 +619,7 @@ namespace Alteza.Mobile.Cross.ViewModels {
                 await PopupNavigation.Instance.PushAsync(popup);
             }
             catch (Exception e) {
-                SendException(e, showMessage: true);
+                SendException(e, notify: true);
             }
         }
 

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using Alteza.Mobile.Cross.Command;
 using Alteza.Mobile.Cross.Core.ViewModels.Base;
 using Alteza.Mobile.Cross.Enum;
-using Alteza.Mobile.Cross.Extensions.Translate;
 using Alteza.Mobile.Cross.Services.Vehicle;
 using Alteza.Mobile.Cross.ViewModels.SafetyRoute;
 using Alteza.Mobile.Model.Enumerations;

@@ -1,9 +1,18 @@
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace Alteza.Mobile.Cross.Views
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AlarmDetailView : ContentPage
     {
+        public AlarmDetailView()
+        {
+            InitializeComponent();
+            // The additional alarm fields are listed with the row built in code below.
+            lstData.ItemTemplate = CreateFieldTemplate();
+        }
+
         #region Auxiliary
         /// <summary>
         /// Builds the alarm field row: translated key on the left, raw value on the right, bound to

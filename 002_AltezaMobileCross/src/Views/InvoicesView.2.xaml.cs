@@ -2,6 +2,9 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using Application = Xamarin.Forms.Application;
+using ListView = Xamarin.Forms.ListView;
+using VisualElement = Xamarin.Forms.VisualElement;
 
 namespace Alteza.Mobile.Cross.Views
 {
@@ -9,11 +12,6 @@ namespace Alteza.Mobile.Cross.Views
     {
         private InvoicesView pageListInvoices;
         private ListView lstInvoices;
-
-        public InvoicesView()
-        {
-            InitializeComponent();
-        }
 
         private static string TranslateText(string key)
         {
@@ -71,7 +69,7 @@ namespace Alteza.Mobile.Cross.Views
                 };
 
                 webImgIcon.SetBinding(Image.SourceProperty, new Binding("Plate", stringFormat: "https://images.example/plates/{0}.jpeg"));
-                webImgIcon.SetBinding(Image.IsVisibleProperty, new Binding("Plate", converter: new Helpers.IsNotNullOrEmptyConverter()));
+                webImgIcon.SetBinding(Image.IsVisibleProperty, new Binding("Plate", converter: new Converters.StringEmptyVisibilityConverter()));
                 var imgHelmet = new Image
                 {
                     Aspect = Aspect.AspectFit,
@@ -215,6 +213,8 @@ namespace Alteza.Mobile.Cross.Views
                 cell.View = pacView;
                 return cell;
             });
+            // The rows are InvoiceModel items; the cell of the .3 part is the one written for them.
+            lstInvoices.ItemTemplate = new DataTemplate(CreateInvoiceCell);
 
             var errorView = new Controls.Views.ErrorView
             {

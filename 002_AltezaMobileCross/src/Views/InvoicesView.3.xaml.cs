@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Alteza.Mobile.Cross.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InvoicesView : ContentPage
     {
         public InvoicesView()

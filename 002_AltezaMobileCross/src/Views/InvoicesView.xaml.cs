@@ -9,11 +9,6 @@ namespace Alteza.Mobile.Cross.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InvoicesView : ContentPage
     {
-        public InvoicesView()
-        {
-            InitializeComponent();
-        }
-
         protected async override void OnAppearing()
         {
             base.OnAppearing();

@@ -1,9 +1,18 @@
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace Alteza.Mobile.Cross.Views
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class VehicleDetailView : ContentPage
     {
+        public VehicleDetailView()
+        {
+            InitializeComponent();
+            // One button per command of DefaultCommands, built in code below.
+            BindableLayout.SetItemTemplate(stkCommands, CreateCommandButtonTemplate());
+        }
+
         private DataTemplate CreateCommandButtonTemplate()
         {
             return new DataTemplate(() =>

@@ -4,7 +4,6 @@ using Alteza.Mobile.Cross.Controls.Views;
 using Alteza.Mobile.Cross.Helpers;
 using Alteza.Mobile.Cross.ViewModels;
 using Alteza.Mobile.Infrastructure.AppSettings;
-using Alteza.Mobile.Infrastructure.Extensions;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
@@ -30,7 +29,7 @@ namespace Alteza.Mobile.Cross.Views
         {
             InitializeComponent();
 
-            _context = new VehicleRouteViewModel();
+            _context = Startup.Resolve<VehicleRouteViewModel>();
 
             BindingContext = _context;
 
@@ -311,6 +310,64 @@ namespace Alteza.Mobile.Cross.Views
             // depend on one; the caption is resolved once, at construction, and does not follow
             // later language changes.
             return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+        }
+
+        /// <summary>
+        /// Builds one row of the day's route: the segment's state, where it started and ended and
+        /// how long it took. A tap hands the segment to the page's SelectCommand.
+        /// </summary>
+        private sealed class EventTemplateLoader
+        {
+            internal VehicleRouteView root;
+            internal object[] parentValues;
+
+            internal object LoadDataTemplate()
+            {
+                var grid = new Grid { Padding = new Thickness(15, 10), ColumnSpacing = 10 };
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+
+                var stateImage = new Image { WidthRequest = 20, VerticalOptions = LayoutOptions.Center };
+                stateImage.SetBinding(Image.SourceProperty, new Binding("State", converter: (IValueConverter)FindResource("StateToListImageConverter"), converterParameter: "Route"));
+                grid.Children.Add(stateImage, 0, 0);
+
+                var addresses = new StackLayout { Spacing = 2 };
+                var initialAddress = new Label { FontSize = 13, TextColor = (Color)FindResource("colorBlackText") };
+                initialAddress.SetBinding(Label.TextProperty, "InitialAddress");
+                addresses.Children.Add(initialAddress);
+                var endAddress = new Label { FontSize = 13, TextColor = (Color)FindResource("colorDescriptionText") };
+                endAddress.SetBinding(Label.TextProperty, "EndAddress");
+                addresses.Children.Add(endAddress);
+                grid.Children.Add(addresses, 1, 0);
+
+                var times = new StackLayout { Spacing = 2, HorizontalOptions = LayoutOptions.End };
+                var initialDate = new Label { FontSize = 12, TextColor = (Color)FindResource("colorDescriptionText") };
+                initialDate.SetBinding(Label.TextProperty, new Binding("InitialDate", converter: (IValueConverter)FindResource("DateUserPreferencesConverter")));
+                times.Children.Add(initialDate);
+                var time = new Label { FontSize = 12, FontAttributes = FontAttributes.Bold, TextColor = (Color)FindResource("colorBlackText") };
+                time.SetBinding(Label.TextProperty, "Time");
+                times.Children.Add(time);
+                grid.Children.Add(times, 2, 0);
+
+                var selectTap = new TapGestureRecognizer();
+                selectTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.SelectCommand", source: root));
+                selectTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
+                grid.GestureRecognizers.Add(selectTap);
+
+                return new ViewCell { View = grid };
+            }
+
+            private object FindResource(string key)
+            {
+                // The nearest element that defines the key wins; the application comes last.
+                foreach (var parent in parentValues)
+                {
+                    if (parent is VisualElement element && element.Resources != null && element.Resources.TryGetValue(key, out var value))
+                        return value;
+                }
+                return Application.Current.Resources[key];
+            }
         }
     }
 }

@@ -4,7 +4,6 @@ using Alteza.Mobile.Cross.Behavior;
 using Alteza.Mobile.Cross.Controls.Views;
 using Alteza.Mobile.Cross.Helpers;
 using Alteza.Mobile.Cross.ViewModels;
-using Alteza.Mobile.Model.Response;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -17,26 +16,6 @@ namespace Alteza.Mobile.Cross.Views
         Grid grd_without_vehicles;
         ListView lstVehicles;
         Grid grdPhone;
-
-        public VehicleView()
-        {
-            InitializeComponent();
-        }
-        protected override void OnAppearing()
-        {
-            // When the page is shown again after a push navigation, the filters and loaded list
-            // are kept as they are.
-            if ((BindingContext as VehicleViewModel).IsPushPage)
-                return;
-            // Lo uso cuando me devuelve de la CommunicationView
-            Cleanfilters(this, EventArgs.Empty);
-
-            var vehicles = (BindingContext as VehicleViewModel).VehiclesSource;
-            // A null source skips the load, because a null Count never equals zero; only an empty
-            // list or a return triggers it.
-            if (vehicles?.Count == 0 || IsReturning)
-                (BindingContext as VehicleViewModel).LoadVehicleCommand.Execute(false);
-        }
 
         private void InitializeComponent()
         {
@@ -189,7 +168,7 @@ namespace Alteza.Mobile.Cross.Views
             lstVehicles.Behaviors.Add(selectItemBehavior);
 
             lstVehicles.Footer = new Grid { Padding = new Thickness(40) };
-            lstVehicles.ItemTemplate = new DataTemplate(new VehicleItemTemplate { root = this }.LoadDataTemplate);
+            lstVehicles.ItemTemplate = new DataTemplate(CreateVehicleCell);
             contentGrid.Children.Add(lstVehicles);
             mainGrid.Children.Add(contentGrid);
 

@@ -152,7 +152,7 @@ namespace Alteza.Mobile.Cross.Views
             var openListTap = new TapGestureRecognizer();
             // The cell's BindingContext is the vehicle, so the command is taken from the page
             // named "vehiclesPage", and "." passes the tapped vehicle as the parameter.
-            openListTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.OpenListCommand", source: this.FindByName<Element>("vehiclesPage")));
+            openListTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.OpenListCommand", source: vehiclesPage));
             openListTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
             commandsGrid.GestureRecognizers.Add(openListTap);
 

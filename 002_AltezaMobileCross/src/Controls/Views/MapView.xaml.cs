@@ -24,6 +24,18 @@ namespace Alteza.Mobile.Cross.Controls.Views
         }
 
         /// <summary>
+        /// Hands the map to its view model, which reads the camera and takes snapshots through it.
+        /// </summary>
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            if (BindingContext is IMapControl mapControl)
+            {
+                mapControl.Map = map;
+            }
+        }
+
+        /// <summary>
         /// Handler for the templated pins; the label goes to HomeViewModel.CurrentViewModel only
         /// when it implements IMapEventPin, otherwise the tap is ignored.
         /// </summary>

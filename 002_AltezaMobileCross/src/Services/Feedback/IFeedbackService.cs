@@ -10,8 +10,8 @@ namespace Alteza.Mobile.Cross.Services.Feedback
         /// <summary>
         /// The module is nullable in AskUser and GetQuestions, so callers may pass no module.
         /// </summary>
-        Task<bool> AskUser(SecurityModel security, string userName, Modules? module);
-        Task<FeedbackModel> GetQuestions(SecurityModel security, Modules? module);
+        Task<bool> AskUser(SecurityModel security, string userName, Modules? module = null);
+        Task<FeedbackModel> GetQuestions(SecurityModel security, Modules? module = null);
         Task<bool> Save(SecurityModel security, FeedbackModel feedbackModel);
     }
 }

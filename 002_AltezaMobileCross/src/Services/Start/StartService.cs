@@ -1,6 +1,4 @@
-using Alteza.Mobile.Cross.Providers.Text;
 using Alteza.Mobile.Infrastructure.Repositories.Start;
-using Alteza.Mobile.Infrastructure.Repositories.Tracing;
 using Alteza.Mobile.Model.OnBoardingStart;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;

@@ -1,11 +1,9 @@
 using Alteza.Mobile.Cross.Enum;
 using Alteza.Mobile.Cross.Providers.Phone;
 using Alteza.Mobile.Cross.Services.Analytics;
-using Alteza.Mobile.Infrastructure.Repositories.Tracing;
 using Alteza.Mobile.Model.Analytics;
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 
 namespace Alteza.Mobile.Cross.Services.Tracing
 {

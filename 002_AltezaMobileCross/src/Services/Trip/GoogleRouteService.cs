@@ -1,4 +1,3 @@
-using Alteza.Mobile.Infrastructure.Repositories.GTE;
 using Alteza.Mobile.Infrastructure.Repositories.Trips;
 using Alteza.Mobile.Model.Dto;
 using Alteza.Mobile.Model.Map;

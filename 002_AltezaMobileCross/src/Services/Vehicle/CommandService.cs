@@ -155,7 +155,8 @@ namespace Alteza.Mobile.Cross.Services.Vehicle
 
         /// <summary>
         /// Turning off over GPRS needs an interrogation token first. If the interrogation fails, an
-        /// empty result is returned that still carries the interrogation's IsSatellital flag.
+        /// empty result is returned that still carries the interrogation's IsSatellital flag and
+        /// the interrogations left, which the satellite retry offers.
         /// </summary>
         public async Task<CommandResultModel> TurnOffGprs(SecurityModel security, string serviceCode)
         {
@@ -171,6 +172,7 @@ namespace Alteza.Mobile.Cross.Services.Vehicle
             }
 
             commandResult.IsSatellital = resultInterrogate.IsSatellital;
+            commandResult.InterrogationsAvailable = resultInterrogate.InterrogationsAvailable;
 
             return commandResult;
         }

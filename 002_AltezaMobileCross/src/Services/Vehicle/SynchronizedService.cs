@@ -1,7 +1,6 @@
 using Autofac;
-using Alteza.Mobile.Cross.Base;
 using Alteza.Mobile.Cross.Facade;
-using Alteza.Mobile.Cross.Helpers;
+using Alteza.Mobile.Infrastructure.Helpers;
 using Alteza.Mobile.Cross.Providers.Network;
 using Alteza.Mobile.Cross.Providers.Phone;
 using Alteza.Mobile.Cross.Resources;
@@ -10,7 +9,6 @@ using Alteza.Mobile.Cross.Services.Tracing;
 using Alteza.Mobile.Cross.Services.Vehicle;
 using Alteza.Mobile.Cross.ViewModels.Base;
 using Alteza.Mobile.Cross.ViewModels.Interfaces;
-using Alteza.Mobile.Infrastructure.HubService;
 using Alteza.Mobile.Model.Base;
 using Alteza.Mobile.Model.Dto;
 using Alteza.Mobile.Model.Enumerations;

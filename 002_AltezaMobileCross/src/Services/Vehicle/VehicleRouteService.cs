@@ -1,14 +1,10 @@
 using Alteza.Mobile.Cross.Facade;
 using Alteza.Mobile.Cross.Providers.Network;
 using Alteza.Mobile.Cross.Providers.Phone;
-using Alteza.Mobile.Cross.Services.GTE;
 using Alteza.Mobile.Cross.Services.Tracing;
 using Alteza.Mobile.Infrastructure.Repositories.VehicleRoute;
-using Alteza.Mobile.Model.Core.Events;
 using Alteza.Mobile.Model.Dto;
-using Alteza.Mobile.Model.GTE;
 using Alteza.Mobile.Model.Login;
-using Alteza.Mobile.Model.Responses.VehicleRoute;
 using Alteza.Mobile.Model.Vehicle;
 using Alteza.Mobile.Model.VehicleRoute;
 using System;

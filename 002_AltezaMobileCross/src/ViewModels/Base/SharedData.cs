@@ -5,7 +5,6 @@ namespace Alteza.Mobile.Cross.ViewModels.Base
     using Model.Login;
     using Model.Menu;
     using Model.SafetyRoute;
-    using Model.Subscription.Place;
     using Model.Vehicle;
     using System;
     using System.Collections.Generic;

@@ -2,7 +2,6 @@ using Rg.Plugins.Popup.Services;
 using Alteza.Mobile.Cross.Command;
 using Alteza.Mobile.Cross.Core.ViewModels.Base;
 using Alteza.Mobile.Cross.Core.ViewModels.Base.Interfaces;
-using Alteza.Mobile.Cross.Services.Navigation;
 using Alteza.Mobile.Cross.ViewModels.Base;
 using Alteza.Mobile.Model.Base;
 using Alteza.Mobile.Model.SafetyRoute;

@@ -1,5 +1,4 @@
 using Alteza.Mobile.Cross.Command;
-using Alteza.Mobile.Cross.Constants;
 using Alteza.Mobile.Cross.Core.ViewModels.Base;
 using Alteza.Mobile.Cross.Services.Contact;
 using Alteza.Mobile.Cross.ViewModels.Base;

@@ -14,7 +14,6 @@ using Alteza.Mobile.Cross.ViewModels;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
 using System.Linq;
-using Alteza.Mobile.Cross.ViewModels.WialonViewModels;
 using Alteza.Mobile.Cross.Core.ViewModels.Base.Interfaces;
 
 

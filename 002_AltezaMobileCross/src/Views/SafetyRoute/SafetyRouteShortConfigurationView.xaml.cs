@@ -10,7 +10,17 @@ namespace Alteza.Mobile.Cross.Views.SafetyRoute
         public SafetyRouteShortConfigurationView()
         {
             InitializeComponent();
+            // The notification row is built by bc (the .3 part), which looks resources up from the
+            // page outward.
+            lstNotifications.ItemTemplate = new DataTemplate(new bc { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
         }
+
+        private sealed partial class bc
+        {
+            internal SafetyRouteShortConfigurationView root;
+            internal object[] parentValues;
+        }
+
         private void Switch_Toggled(object sender, ToggledEventArgs e)
         {
             // Does nothing while BindingContext is null or another type.

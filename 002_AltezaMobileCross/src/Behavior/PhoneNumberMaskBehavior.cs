@@ -1,0 +1,40 @@
+using System.Linq;
+using Xamarin.Forms;
+
+namespace Alteza.Mobile.Cross.Behavior
+{
+    /// <summary>
+    /// Keeps only the digits of a phone number and shows a ten-digit number as (XXX) XXX-XXXX.
+    /// </summary>
+    public class PhoneNumberMaskBehavior : Behavior<Entry>
+    {
+        protected override void OnAttachedTo(Entry bindable)
+        {
+            base.OnAttachedTo(bindable);
+            bindable.TextChanged += OnTextChanged;
+        }
+
+        protected override void OnDetachingFrom(Entry bindable)
+        {
+            bindable.TextChanged -= OnTextChanged;
+            base.OnDetachingFrom(bindable);
+        }
+
+        void OnTextChanged(object sender, TextChangedEventArgs e)
+        {
+            if (string.IsNullOrEmpty(e.NewTextValue))
+            {
+                return;
+            }
+
+            var digits = new string(e.NewTextValue.Where(char.IsDigit).ToArray());
+            var masked = digits.Length == 10
+                ? $"({digits.Substring(0, 3)}) {digits.Substring(3, 3)}-{digits.Substring(6)}"
+                : digits;
+            if (masked != e.NewTextValue)
+            {
+                ((Entry)sender).Text = masked;
+            }
+        }
+    }
+}

@@ -1,0 +1,40 @@
+namespace Alteza.Mobile.Cross.Enum
+{
+    /// <summary>
+    /// The code shown before an error message; DEFAULT shows none.
+    /// </summary>
+    public enum ExceptionCode
+    {
+        DEFAULT = 0,
+        ERROR_APPLY_FILTERS,
+        ERROR_ASSIGN_ROUTE,
+        ERROR_ATTEND_ALARM,
+        ERROR_CREATE_CONTACT,
+        ERROR_GET_CONTACTS,
+        ERROR_GET_CURRENT_LOCATION,
+        ERROR_GET_DETAIL_VEHICLE,
+        ERROR_GET_FILTERS,
+        ERROR_GET_ROUTE,
+        ERROR_GET_VEHICLES,
+        ERROR_INTERROGATE,
+        ERROR_INVERT_LOCATIONS,
+        ERROR_LOGIN,
+        ERROR_MAP,
+        ERROR_NAV_DET_VEHICLE,
+        ERROR_NOTIFICATION_SETTINGS,
+        ERROR_PRODUCT_PERMISSIONS,
+        ERROR_REFRESH_TOKEN,
+        ERROR_ROUTE_HISTORY,
+        ERROR_ROUTE_SHARE,
+        ERROR_SAFETYROUTE_ACCES,
+        ERROR_SAFETYROUTE_NAVIGATION,
+        ERROR_SAFETYROUTE_NOTIFICATION_SETTINGS,
+        ERROR_SAVE_PREFERENCES,
+        ERROR_SAVE_PREFERENCES_LOCAL,
+        ERROR_SELECT_ROUTE,
+        ERROR_SET_PROPERTIES_DESTINATION,
+        ERROR_TURN_OFF,
+        ERROR_TURN_ON,
+        ERROR_VEHICLE_ROUTE
+    }
+}
