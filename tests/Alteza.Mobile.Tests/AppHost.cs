@@ -73,6 +73,19 @@ namespace Alteza.Mobile.Tests
             WaitForIdle();
         }
 
+        /// <summary>From a signed-out start, a user types the name and password on LoginView and
+        /// taps its Login button.</summary>
+        public void SignIn(string user, string password)
+        {
+            StartSignedOut();
+            var name = Find<Entry>("TxtLogin");
+            var secret = Find<Entry>("TxtPassword");
+            var login = Find<Button>(Run(() => Alteza.Mobile.Cross.Startup.Resolve<Alteza.Mobile.Cross.Providers.Translate.ITranslateService>().Get("strLogin")));
+            Run(() => { name.Text = user; secret.Text = password; });
+            Run(() => login.Command.Execute(null));
+            WaitForIdle();
+        }
+
         public T Run<T>(Func<T> function) => Looper.MainLooper.Invoke(function);
 
         public void Run(Action action) => Looper.MainLooper.Invoke(action);
