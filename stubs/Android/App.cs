@@ -104,6 +104,10 @@ namespace Android.App
         {
         }
 
+        protected internal virtual void OnStart()
+        {
+        }
+
         protected internal virtual void OnNewIntent(Intent intent)
         {
         }
@@ -273,7 +277,12 @@ namespace Android.App
             return Looper.MainLooper.Invoke(() => new T { Intent = intent ?? new Intent(Intent.ActionMain) });
         }
 
-        public static void CallActivityOnCreate(Activity activity, Bundle savedInstanceState) => Looper.MainLooper.Invoke(() => activity.OnCreate(savedInstanceState));
+        /// <summary>As a launch does, the activity is started right after it is created.</summary>
+        public static void CallActivityOnCreate(Activity activity, Bundle savedInstanceState) => Looper.MainLooper.Invoke(() =>
+        {
+            activity.OnCreate(savedInstanceState);
+            activity.OnStart();
+        });
 
         public static void CallActivityOnNewIntent(Activity activity, Intent intent) => Looper.MainLooper.Invoke(() => activity.OnNewIntent(intent));
 

@@ -22,6 +22,7 @@ namespace Xamarin.Forms.Platform.Android
     {
         private Application application;
         private bool paused;
+        private bool started;
 
         public static int TabLayoutResource { get; set; }
 
@@ -32,7 +33,16 @@ namespace Xamarin.Forms.Platform.Android
             this.application = application ?? throw new System.ArgumentNullException(nameof(application));
             Application.SetCurrentApplication(application);
             Platform.Attach(this);
-            application.SendStart();
+        }
+
+        /// <summary>As Forms does, the app gets its start when the activity that loaded it first
+        /// starts, once its OnCreate (and the intent handling there) has run.</summary>
+        protected internal override void OnStart()
+        {
+            base.OnStart();
+            if (!started)
+                application?.SendStart();
+            started = application != null;
         }
 
         /// <summary>The page on top gets the back press first; a modal page that doesn't take it is

@@ -157,6 +157,8 @@ namespace Alteza.Mobile.Server
             });
             country.MapGet("/Menu/{countryId}/{channelId}", (HttpRequest request, string countryId, string roles) =>
                 Read(store, () => new JsonObject { ["Menu"] = MenuOptions(store.Data["menus"][countryId], roles, Store.Host(request)) }));
+            // The contract page that country 1's menu links to; the app shows it in its web view.
+            app.MapGet("/alteza/contrato", () => Results.Content("<html><body><h1>Contrato de prestación de servicios</h1></body></html>", "text/html; charset=utf-8"));
             country.MapGet("/Feature/{countryId}/{channelId}", (HttpRequest request, string countryId, string roles) =>
                 Read(store, () => new JsonObject
                 {
@@ -183,6 +185,7 @@ namespace Alteza.Mobile.Server
                 {
                     var question = store.Items("questions").FirstOrDefault(q => Store.Num(q, "FeedbackId") == Store.Num(body, "FeedbackId"));
                     store.Answered.Add(Store.Str(body, "UserName") + "|" + (Store.Str(question, "module") ?? "Application"));
+                    store.Data["surveyAnswers"].AsArray().Add(body);
                     return Results.Json(true);
                 }
             });

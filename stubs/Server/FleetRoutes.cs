@@ -16,6 +16,9 @@ namespace Alteza.Mobile.Server
 {
     public static class FleetRoutes
     {
+        /// <summary>The alarm states that the server uses, as the app's AlarmStatus numbers them.</summary>
+        internal const int AlarmAttended = 0, AlarmNew = 3;
+
         public static void Map(WebApplication app, Store store, Push push)
         {
             // Both take the sign-in token as "bearer <token>".
@@ -269,8 +272,8 @@ namespace Alteza.Mobile.Server
 
         /// <summary>
         /// Alarms come in groups (data.json "alarms"), each of one vehicle and kind, seen by the
-        /// users of the vehicle's customer. Status 1 is attended; attended and deleted groups leave
-        /// the user's list.
+        /// users of the vehicle's customer. The status is the app's AlarmStatus number: New while
+        /// open, Attend once attended; attended and deleted groups leave the user's list.
         /// </summary>
         static void MapAlarms(WebApplication app, Store store, Push push)
         {
@@ -281,7 +284,7 @@ namespace Alteza.Mobile.Server
                 {
                     var user = store.User(userName);
                     var groups = store.Items("alarms")
-                        .Where(g => user != null && !Store.Bool(g, "deleted") && Store.Num(g, "status") != 1 && Store.Num(store.Vehicle(Store.Str(g, "serviceCode")), "customerId") == Store.Num(user, "customerId"))
+                        .Where(g => user != null && !Store.Bool(g, "deleted") && Store.Num(g, "status") != AlarmAttended && Store.Num(store.Vehicle(Store.Str(g, "serviceCode")), "customerId") == Store.Num(user, "customerId"))
                         .OrderByDescending(g => Store.Str(g["alarms"].AsArray().Last(), "EventDate"), StringComparer.Ordinal);
                     return Results.Json(new JsonArray(groups.Select(g => (JsonNode)AlarmView(g)).ToArray()));
                 }
@@ -306,14 +309,14 @@ namespace Alteza.Mobile.Server
                     {
                         return Results.Json(new { isAttend = false });
                     }
-                    if (Store.Num(group, "status") == 1)
+                    if (Store.Num(group, "status") == AlarmAttended)
                     {
                         var attendant = Store.Str(group, "userName");
                         return Results.Json(new { isAttend = true, businessName = Store.Str(store.User(attendant), "businessName"), user = attendant, message = "La alarma ya fue atendida" });
                     }
                     var userName = Store.Str(body, "UserName");
                     var now = DateTime.UtcNow;
-                    group["status"] = 1;
+                    group["status"] = AlarmAttended;
                     group["comment"] = Store.Str(body, "Comment");
                     group["userName"] = userName;
                     group["lastModified"] = Store.Iso(now);
@@ -321,7 +324,7 @@ namespace Alteza.Mobile.Server
                     var message = new
                     {
                         alarms = group["alarms"].AsArray().Select(a => Store.Str(a, "AlarmId")).ToList(),
-                        status = new { comment = Store.Str(group, "comment"), userName, lastModified = now, status = 1 },
+                        status = new { comment = Store.Str(group, "comment"), userName, lastModified = now, status = AlarmAttended },
                         users,
                         source = "platform",
                     };

@@ -116,7 +116,7 @@ namespace Alteza.Mobile.Server
                     // An alarm joins the open group of its vehicle and description, as the
                     // alarm server groups them.
                     var group = store.Items("alarms").FirstOrDefault(g => Store.Same(Store.Str(g, "serviceCode"), serviceCode)
-                        && Store.Str(g, "description") == description && Store.Num(g, "status") != 1 && !Store.Bool(g, "deleted"));
+                        && Store.Str(g, "description") == description && Store.Num(g, "status") != FleetRoutes.AlarmAttended && !Store.Bool(g, "deleted"));
                     if (group == null)
                     {
                         group = new JsonObject(Store.Options)
@@ -126,7 +126,7 @@ namespace Alteza.Mobile.Server
                             ["typeId"] = typeId,
                             ["priority"] = body["priority"] != null ? (int)Store.Num(body, "priority") : 1,
                             ["attentionRequired"] = body["attentionRequired"] == null || Store.Bool(body, "attentionRequired"),
-                            ["status"] = 0,
+                            ["status"] = FleetRoutes.AlarmNew,
                             ["alarms"] = new JsonArray(),
                         };
                         store.Data["alarms"].AsArray().Add(group);

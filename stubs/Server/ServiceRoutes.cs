@@ -94,12 +94,12 @@ namespace Alteza.Mobile.Server
         static JsonObject Account(Store store, JsonObject caller) =>
             store.Items("accounts").FirstOrDefault(a => Store.Num(a, "customerId") == Store.Num(caller, "customerId"));
 
-        /// <summary>The account statement: every invoice, and the totals of those still pending.</summary>
+        /// <summary>The account statement: the invoices still unpaid and their totals. None is ever
+        /// pending (a payment in process): the checkout sessions here are never paid.</summary>
         static object Statement(JsonObject account, string host)
         {
             var today = DateTime.UtcNow.Date;
-            var invoices = account["invoices"].AsArray();
-            var pending = invoices.Where(i => !Store.Bool(i, "paid")).ToList();
+            var pending = account["invoices"].AsArray().Where(i => !Store.Bool(i, "paid")).ToList();
             return new
             {
                 Address = Store.Str(account, "Address"),
@@ -110,14 +110,14 @@ namespace Alteza.Mobile.Server
                 TotalInvoice = pending.Sum(i => Store.Num(i, "InvoiceTotal")),
                 DueDate = pending.Count > 0 ? pending.Min(i => Store.Date(i, "DueDate")) : today,
                 DaysForSuspension = pending.Count > 0 ? Math.Max(0, (pending.Min(i => Store.Date(i, "SuspensionDate")) - today).Days) : 0,
-                SapPaymentInvoices = invoices.Select(i => new
+                SapPaymentInvoices = pending.Select(i => new
                 {
-                    DaysPastDue = Store.Bool(i, "paid") ? 0 : Math.Max(0, (today - Store.Date(i, "DueDate")).Days),
+                    DaysPastDue = Math.Max(0, (today - Store.Date(i, "DueDate")).Days),
                     DocDate = Store.Date(i, "DocDate"),
                     DueDate = Store.Date(i, "DueDate"),
                     InvoiceDocNum = (int)Store.Num(i, "InvoiceDocNum"),
                     InvoiceTotal = Store.Num(i, "InvoiceTotal"),
-                    IsPending = !Store.Bool(i, "paid"),
+                    IsPending = false,
                     SuspensionDate = Store.Date(i, "SuspensionDate"),
                     PublicDisplay = $"{host}/invoice/ui/invoice/{Store.Str(i, "InvoiceDocNum")}",
                 }).ToList(),
@@ -227,6 +227,11 @@ namespace Alteza.Mobile.Server
                     if (from == null || to == null)
                     {
                         return Results.Json(new { status = "NOT_FOUND", routes = Array.Empty<object>() });
+                    }
+                    // No road reaches a place marked "offRoad" (an island).
+                    if (store.Items("places").Any(p => Store.Bool(p, "offRoad") && Distance(to.Value.Lat, to.Value.Lng, Store.Num(p, "lat"), Store.Num(p, "lng")) < 1000))
+                    {
+                        return Results.Json(new { status = "ZERO_RESULTS", routes = Array.Empty<object>() });
                     }
                     var meters = (int)Distance(from.Value.Lat, from.Value.Lng, to.Value.Lat, to.Value.Lng);
                     var seconds = (int)(meters / (40000.0 / 3600));

@@ -1,6 +1,7 @@
 // Stand-in for Xamarin.Essentials' Permissions on Android, with the storage permissions that the
 // app's share job needs. This machine has no run-time permission prompt: files are readable and
-// writable, so both are granted.
+// writable, so both are granted unless the host of the stand-in denies them (Denied), as a user
+// who refuses them in the phone's settings does.
 using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
@@ -13,9 +14,12 @@ namespace Xamarin.Essentials
 
     public static class Permissions
     {
+        /// <summary>Set by the host: the storage permissions are refused.</summary>
+        public static bool Denied { get; set; }
+
         public abstract class BasePermission
         {
-            public virtual Task<PermissionStatus> CheckStatusAsync() => Task.FromResult(PermissionStatus.Granted);
+            public virtual Task<PermissionStatus> CheckStatusAsync() => Task.FromResult(Denied ? PermissionStatus.Denied : PermissionStatus.Granted);
 
             public virtual Task<PermissionStatus> RequestAsync() => CheckStatusAsync();
         }

@@ -199,7 +199,7 @@ namespace Alteza.Mobile.Cross.ViewModels
         /// <value>
         ///     The delete command.
         /// </value>
-        public ICommand DeleteCommand => new RelayCommandAsync<AlarmModel>(DeleteCmd);
+        public ICommand DeleteCommand => new RelayCommandAsync<AlarmModelV2>(DeleteCmd);
         /// <summary>
         ///     Gets the load data command.
         /// </summary>
@@ -392,15 +392,14 @@ namespace Alteza.Mobile.Cross.ViewModels
         /// </summary>
         /// <param name="alarm">The alarm.</param>
         /// <returns></returns>
-        private async Task DeleteCmd(AlarmModel alarm)
+        private async Task DeleteCmd(AlarmModelV2 alarm)
         {
             try
             {
                 await ShowProgressDialog();
 
-                // The delete result is stored on the passed item, but the list is then reloaded
-                // from the service, so the item may no longer be in Alarms.
-                alarm.Deleted = await alarmService.DeleteAlarm(User.Security, alarm.Id);
+                // The server is told the group's last alarm, then the list is reloaded from it.
+                await alarmService.DeleteAlarm(User.Security, alarm.Detail.Last.AlarmId);
                 await RefreshAlarm();
                 ToastService.ShortAlert(TranslateService.Get("strDeleted"));
             }

@@ -1,6 +1,7 @@
 using Alteza.Mobile.Cross.Command;
 using Alteza.Mobile.Cross.Core.ViewModels.Base;
 using Alteza.Mobile.Cross.Enum;
+using Alteza.Mobile.Cross.Services.Contact;
 using Alteza.Mobile.Model.Configuration;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
@@ -12,11 +13,13 @@ namespace Alteza.Mobile.Cross.ViewModels
   public class ContactViewModel : ViewModelBase
   {
     private readonly ISettings Settings;
+    private readonly IContactService contactService;
     private ObservableCollection<ContactModel> contacts;
 
-    public ContactViewModel(ISettings settings)
+    public ContactViewModel(ISettings settings, IContactService contactService)
     {
       Settings = settings;
+      this.contactService = contactService;
     }
 
     public bool CanVisitWeb
@@ -45,6 +48,14 @@ namespace Alteza.Mobile.Cross.ViewModels
     public ICommand SelectContactCommand => new RelayCommandAsync<ContactModel>(SelectContact);
 
     public ICommand VisitWebCommand => new RelayCommand(VisitWeb, () => CanVisitWeb);
+
+    /// <summary>
+    /// The list holds the contact channels of the user's country.
+    /// </summary>
+    public override async Task Initialize(object navigationData)
+    {
+      Contacts = new ObservableCollection<ContactModel> { await contactService.GetContactAsync(User.CountryId) };
+    }
 
     private async Task SelectContact(ContactModel contactModel)
     {

@@ -193,8 +193,8 @@ namespace Alteza.Mobile.Cross.ViewModels {
         }
 
         public override async Task Initialize(object navigationData) {
-            // Null navigation data does nothing. Only a filter, OnAppering, or ReloadData triggers
-            // work.
+            // Null navigation data does nothing. Only a filter, OnAppering, ReloadData or RealTime
+            // (sent by the preferences page) triggers work.
             if (navigationData is null)
                 return;
 
@@ -205,7 +205,7 @@ namespace Alteza.Mobile.Cross.ViewModels {
                 case LoadPage loadPage when loadPage.Equals(LoadPage.OnAppering):
                     await LoadVehicleCmd();
                     break;
-                case Action action when action.Equals(Action.ReloadData):
+                case Action action when action.Equals(Action.ReloadData) || action.Equals(Action.RealTime):
                     await synchronizedService.RealTimeManager(User.Preferences.IsRealTime);
                     break;
             }

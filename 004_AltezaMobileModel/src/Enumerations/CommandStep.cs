@@ -72,12 +72,11 @@ namespace Alteza.Mobile.Model.Enumerations
         NotAllowedSpeed,
         /// <summary>
         /// Commands a command screen is opened to run, then the steps it goes through. The names
-        /// after Error are further names of the steps above.
+        /// after Error are further names of the steps above; locating (Interrogate) and the list's
+        /// LocationMethod are a BlockVehicle: once located, the page offers to turn the vehicle off.
         /// </summary>
-        Interrogate,
-        LocationMethod,
-        MessageType,
         BlockVehicle,
+        MessageType,
         Wait,
         FindVehicle,
         RetryService,
@@ -89,6 +88,8 @@ namespace Alteza.Mobile.Model.Enumerations
         TurnOffVehicle = TurningOff,
         Unblocked = NotOff,
         TurnOnVehicle = TurningOn,
-        Blocked = NotOn
+        Blocked = NotOn,
+        Interrogate = BlockVehicle,
+        LocationMethod = BlockVehicle
     }
 }

@@ -7,7 +7,8 @@ namespace Alteza.Mobile.Model.Vehicle
     {
         /// <summary>
         /// On, Off and AssignedRoute are the names the commands are built with; the other names of
-        /// the same value are those the replies and the screens read.
+        /// the same value are those the replies and the screens read (the list opens the turn-on
+        /// page for SendMessage and the locate-then-turn-off page for Location).
         /// </summary>
         public enum CommandType
         {
@@ -17,12 +18,12 @@ namespace Alteza.Mobile.Model.Vehicle
             AssignedRoute,
             FinishRoute,
             RouteHistory,
-            Location,
-            SendMessage,
             TurnOn = On,
+            SendMessage = On,
             PowerOn = On,
             TurnOff = Off,
             PowerOff = Off,
+            Location = Off,
             AssignRoute = AssignedRoute
         }
 

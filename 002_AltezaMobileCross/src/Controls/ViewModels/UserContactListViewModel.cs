@@ -220,9 +220,9 @@ namespace Alteza.Mobile.Cross.Controls.ViewModels
             // first five, so eight stored contacts give five.
             UserContactsSource = SharedData.EmergencyContacts == null || SharedData.EmergencyContacts.Count <= 0 ? (userContactService.GetEmergencyContactsAsync(User).GetAwaiter().GetResult()).Take(5).ToList() : SharedData.EmergencyContacts;
 
-            // The cache is written only when it is null. An empty cached list stays empty, so
-            // every load calls the service again.
-            if (SharedData.EmergencyContacts == null)
+            // The cache is written when it is null or empty (as sign-out leaves it), so later
+            // loads keep the contacts checked here.
+            if (SharedData.EmergencyContacts == null || SharedData.EmergencyContacts.Count <= 0)
             {
                 // The list and the cache share one instance, so IsChecked changes made here are
                 // visible to every reader of SharedData.EmergencyContacts.

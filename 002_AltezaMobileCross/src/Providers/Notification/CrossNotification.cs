@@ -190,6 +190,9 @@ public static class CrossNotification
                     finally
                     {
                         progressService.HideProgressDialog();
+                        // Routed: a later start of the app must not take it for the notification
+                        // that launched it (App.OnStart has read it by now on a cold start).
+                        Notification = null;
                     }
                 });
             }

@@ -211,8 +211,10 @@ namespace Alteza.Mobile.Cross.ViewModels.SafetyRoute
             }
             
             // Stored telephones look like "+57 3001234567". "+57" parses as 57; if the part before
-            // the first space does not parse, countryCode stays 0. A telephone with no space makes
-            // IndexOf return -1 and Substring throw.
+            // the first space does not parse, countryCode stays 0. A number being typed has no
+            // prefix yet, and keeps the chosen country.
+            if (!Configuration.DriverTelephone.Contains(" "))
+                return;
             int.TryParse(Configuration.DriverTelephone.Substring(0, Configuration.DriverTelephone.IndexOf(" ")), out var countryCode);
             // Keeps only the part after the first space, so the number can be edited without its
             // prefix; ValidateDataDriver adds the prefix back.

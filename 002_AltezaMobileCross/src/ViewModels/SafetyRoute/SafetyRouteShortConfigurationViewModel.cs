@@ -277,6 +277,8 @@ namespace Alteza.Mobile.Cross.ViewModels.SafetyRoute
             // True only when at least one rule is switched on and no rule, whether on or off,
             // fails its own check.
             this.ValidNotifications = this.SafetyNotificationsSettings.Count(notification => notification.Value) > 0 && this.SafetyNotificationsSettings.Count(notification => !notification.NotifyConfiguration.IsValid) <= 0;
+            // The rules are part of the whole configuration's validity.
+            this.CheckValidConfiguration();
         }
 
         public void CloseNotificationSettingsCmd()

@@ -247,7 +247,7 @@ namespace Alteza.Mobile.Infrastructure.Repositories.Contact
             var getCultures = CultureInfo.GetCultures(CultureTypes.SpecificCultures);
             foreach(var getCulture in getCultures)
             {
-                RegionInfo region = new RegionInfo(getCulture.LCID);
+                RegionInfo region = new RegionInfo(getCulture.Name);
                 if (allCountries.All(p => p.Name != region.Name))
                     allCountries.Add(region);
             }
