@@ -44,6 +44,7 @@ namespace Alteza.Mobile.Server
             AccountRoutes.Map(app, store);
             FleetRoutes.Map(app, store, push);
             ServiceRoutes.Map(app, store);
+            TrafficRoutes.Map(app, store);
             MapTestHooks(app, store, push);
             return app;
         }

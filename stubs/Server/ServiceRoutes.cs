@@ -1,8 +1,9 @@
 // Stand-in routes (stubs/Server) of the billing API and PlaceToPay (a billing service: every
 // invoice stays unpaid here; only the test hook marks one paid), the safe-trip API and its table
 // storage, the vendor's places proxy and Google's web APIs (answers computed from the request:
-// straight-line directions, the coordinates as the address, the path as the road, places matched
-// by name in data.json). Written from the app's repositories and entities.
+// straight-line directions, the address of a place or vehicle close by or else the coordinates,
+// the path as the road, places matched by name in data.json). Written from the app's repositories
+// and entities.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -257,7 +258,7 @@ namespace Alteza.Mobile.Server
             {
                 lock (store)
                 {
-                    var point = latlng != null ? Resolve(store, latlng) : Place(store, placeid);
+                    var point = latlng != null ? Near(store, latlng) ?? Resolve(store, latlng) : Place(store, placeid);
                     if (point == null)
                     {
                         return Results.Json(new { status = "ZERO_RESULTS", results = Array.Empty<object>() });
@@ -338,8 +339,42 @@ namespace Alteza.Mobile.Server
                 return (point.Value.Lat, point.Value.Lng, address, "latlng:" + address.Replace(" ", string.Empty));
             }
             var id = Store.Str(Predictions(store, text)["predictions"].AsArray().FirstOrDefault(), "place_id");
-            return id == null ? null : Place(store, id);
+            if (id != null)
+            {
+                return Place(store, id);
+            }
+            var known = Known(store).FirstOrDefault(k => k.Names.Any(n => Plain(n) == Plain(text)));
+            return known.Names == null ? null : (known.Lat, known.Lng, known.Address, known.Id);
         }
+
+        /// <summary>The known address within 100 meters of "lat,lng", the nearest first.</summary>
+        static (double Lat, double Lng, string Address, string Id)? Near(Store store, string latlng)
+        {
+            var point = Coordinates(latlng);
+            var near = Known(store).Where(k => point != null && Distance(point.Value.Lat, point.Value.Lng, k.Lat, k.Lng) < 100)
+                .OrderBy(k => Distance(point.Value.Lat, point.Value.Lng, k.Lat, k.Lng)).FirstOrDefault();
+            return near.Names == null ? null : (point.Value.Lat, point.Value.Lng, near.Address, near.Id);
+        }
+
+        /// <summary>
+        /// The addresses the stand-in knows, each with the texts that name it: the places, and
+        /// the vehicles where they are now.
+        /// </summary>
+        static IEnumerable<(double Lat, double Lng, string Address, string Id, string[] Names)> Known(Store store) =>
+            store.Items("places").Select(p => (Store.Num(p, "lat"), Store.Num(p, "lng"), Store.Str(p, "address"), Store.Str(p, "placeId"),
+                    new[] { Store.Str(p, "name") + ", " + Store.Str(p, "address"), Store.Str(p, "address") }))
+                .Concat(store.Items("vehicles").Where(v => !string.IsNullOrEmpty(Store.Str(v, "address"))).Select(v =>
+                {
+                    var address = Store.Str(v, "address") + ", " + Store.Str(v, "addressTown");
+                    return (Store.Num(v, "latitude"), Store.Num(v, "longitude"), address, "vehicle:" + Store.Str(v, "serviceCode"), new[] { address });
+                }));
+
+        /// <summary>
+        /// An address as the app sends it to the directions: only letters, digits, "_", "." and
+        /// spaces are left, so "Calle 5 # 3-20, Bogotá" and "Calle 5  320 Bogot" are the same.
+        /// </summary>
+        static string Plain(string address) =>
+            Regex.Replace(Regex.Replace(address ?? string.Empty, "[^a-zA-Z0-9_. ]+", string.Empty), @"\s+", " ").Trim().ToLowerInvariant();
 
         static (double Lat, double Lng, string Address, string Id)? Place(Store store, string placeId)
         {

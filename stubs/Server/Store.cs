@@ -15,7 +15,8 @@ namespace Alteza.Mobile.Server
 {
     /// <summary>
     /// The data and the tokens handed out. Handlers lock the store around every read and write.
-    /// Relative times in data.json (minutesAgo, the invoice day offsets) are counted from the load.
+    /// Relative times in data.json (minutesAgo, the invoice day offsets, the route steps'
+    /// MinutesAgo) are counted from the load.
     /// </summary>
     public class Store
     {
@@ -45,6 +46,14 @@ namespace Alteza.Mobile.Server
                 invoice["DocDate"] = Iso(now.Date.AddDays(Num(invoice, "docDays")));
                 invoice["DueDate"] = Iso(now.Date.AddDays(Num(invoice, "dueDays")));
                 invoice["SuspensionDate"] = Iso(now.Date.AddDays(Num(invoice, "suspensionDays")));
+            }
+            foreach (var route in Items("trafficRoutes"))
+            {
+                foreach (var step in new[] { "assignment", "start", "arrival", "end" })
+                {
+                    route[step + "Date"] = route[step + "MinutesAgo"] == null ? null : Iso(now.AddMinutes(-Num(route, step + "MinutesAgo")));
+                    route.Remove(step + "MinutesAgo");
+                }
             }
         }
 

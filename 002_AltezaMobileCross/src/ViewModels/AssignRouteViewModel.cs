@@ -340,9 +340,9 @@ namespace Alteza.Mobile.Cross.ViewModels
                             if (this.TrafficControl.Polyline.Position.Any())
                             {
                                 this.TrafficControl.FindLocation = true;
-                                // ActionMap.None hands the polyline to the map without asking it
-                                // to perform any extra action.
-                                await this.MapView.Initialize(new MapDto(ActionMap.None, this.TrafficControl.Polyline));
+                                // ActionMap.MapPolyline draws the route and its end pins on the
+                                // map.
+                                await this.MapView.Initialize(new MapDto(ActionMap.MapPolyline, this.TrafficControl.Polyline));
                             }
                             else
                             {

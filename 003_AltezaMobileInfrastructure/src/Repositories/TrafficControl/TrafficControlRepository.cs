@@ -43,6 +43,11 @@ namespace Alteza.Mobile.Infrastructure.Repositories.TrafficControl
             {
                 result = MapperTrafficControl.MapAssignRoute(response.Data, response.StatusCode.ToString());
             }
+            else
+            {
+                // A refused assignment has no body read; its status still tells a conflict apart.
+                result.StatusCode = response.StatusCode.ToString();
+            }
 
             return Task.FromResult(result);
         }
