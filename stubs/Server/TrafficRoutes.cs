@@ -94,7 +94,7 @@ namespace Alteza.Mobile.Server
                     {
                         ["routeId"] = Store.Str(r, "IdRoute"),
                         ["tripId"] = Store.Str(r, "IdTrip"),
-                        ["endDate"] = Plain(r, "endDate"),
+                        ["endDate"] = StepDate(r, "endDate"),
                         ["serviceCode"] = Store.Str(r, "serviceCode"),
                     }).ToArray()));
                 }
@@ -104,10 +104,10 @@ namespace Alteza.Mobile.Server
             {
                 routeId = Store.Str(trip, "IdRoute"),
                 tripId = Store.Str(trip, "IdTrip"),
-                endDate = Plain(trip, "endDate"),
-                assignmentDate = Plain(trip, "assignmentDate"),
-                startDate = Plain(trip, "startDate"),
-                arrivalDate = Plain(trip, "arrivalDate"),
+                endDate = StepDate(trip, "endDate"),
+                assignmentDate = StepDate(trip, "assignmentDate"),
+                startDate = StepDate(trip, "startDate"),
+                arrivalDate = StepDate(trip, "arrivalDate"),
                 startLocation = Store.Str(trip["startPoint"], "description"),
                 endLocation = Store.Str(trip["endPoint"], "description"),
                 serviceCode = Store.Str(trip, "serviceCode"),
@@ -152,7 +152,7 @@ namespace Alteza.Mobile.Server
             DateTime.ParseExact(date ?? string.Empty, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
 
         /// <summary>A step's UTC date without its offset, or null when the step has not happened.</summary>
-        static string Plain(JsonObject trip, string key) =>
+        static string StepDate(JsonObject trip, string key) =>
             trip[key] == null ? null : Store.Date(trip, key).ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture);
     }
 }

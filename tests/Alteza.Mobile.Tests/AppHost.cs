@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Alteza.Mobile.Cross.ViewModels.Base;
 using Alteza.Mobile.Droid;
@@ -119,6 +120,37 @@ namespace Alteza.Mobile.Tests
                 return named;
             return page.Descendants().OfType<T>().FirstOrDefault(e => nameOrText == null || Texts(e).Contains(nameOrText));
         });
+
+        /// <summary>Signed in, a user taps the vehicle's row in the list on screen.</summary>
+        public void TapVehicle(string serviceCode)
+        {
+            var list = Find<ListView>();
+            var index = Run(() => list.ItemsSource.Cast<Alteza.Mobile.Model.Vehicle.EventModel>().ToList().FindIndex(v => v.ServiceCode == serviceCode));
+            Run(() => list.NotifyRowTapped(index, null));
+            WaitForIdle();
+        }
+
+        /// <summary>A user taps the list's row: the tap its template listens for. It does not wait
+        /// for what the tap starts.</summary>
+        public void TapRow(ListView list, int index) => Run(() =>
+        {
+            var row = ((ViewCell)list.TemplatedItems[index]).View;
+            var tap = new[] { row }.Concat(row.Descendants().OfType<View>()).SelectMany(v => v.GestureRecognizers).OfType<TapGestureRecognizer>().First();
+            tap.Command.Execute(tap.CommandParameter);
+        });
+
+        /// <summary>The element's renderer reports each focus change in turn, as when a user enters
+        /// (false, true) or leaves (true, false) a field.</summary>
+        public void ReportFocus(VisualElement element, params bool[] changes)
+        {
+            var focused = (BindablePropertyKey)typeof(VisualElement).GetField("IsFocusedPropertyKey", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).GetValue(null);
+            Run(() =>
+            {
+                foreach (var change in changes)
+                    ((IElementController)element).SetValueFromRenderer(focused, change);
+            });
+            WaitForIdle();
+        }
 
         /// <summary>A user taps the button of the dialog on top, once one is open.</summary>
         public void AnswerDialog(string button)

@@ -5,7 +5,7 @@ namespace Alteza.Mobile.Cross.Behavior
     /// <summary>
     /// Cuts the entry's text at MaxLength and shows it in red while it is shorter than MinLength.
     /// </summary>
-    public class EntryLengthValidatorBehavior : Behavior<Entry>
+    public class EntryLengthValidatorBehavior : EntryTextBehavior
     {
         Color validColor;
         bool marked;
@@ -14,19 +14,7 @@ namespace Alteza.Mobile.Cross.Behavior
 
         public int MaxLength { get; set; } = int.MaxValue;
 
-        protected override void OnAttachedTo(Entry bindable)
-        {
-            base.OnAttachedTo(bindable);
-            bindable.TextChanged += OnTextChanged;
-        }
-
-        protected override void OnDetachingFrom(Entry bindable)
-        {
-            bindable.TextChanged -= OnTextChanged;
-            base.OnDetachingFrom(bindable);
-        }
-
-        void OnTextChanged(object sender, TextChangedEventArgs e)
+        protected override void OnTextChanged(object sender, TextChangedEventArgs e)
         {
             var entry = (Entry)sender;
             var text = e.NewTextValue ?? string.Empty;

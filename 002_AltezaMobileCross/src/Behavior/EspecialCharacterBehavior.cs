@@ -6,21 +6,9 @@ namespace Alteza.Mobile.Cross.Behavior
     /// <summary>
     /// Removes special characters from the entry's text: only letters, digits and spaces stay.
     /// </summary>
-    public class EspecialCharacterBehavior : Behavior<Entry>
+    public class EspecialCharacterBehavior : EntryTextBehavior
     {
-        protected override void OnAttachedTo(Entry bindable)
-        {
-            base.OnAttachedTo(bindable);
-            bindable.TextChanged += OnTextChanged;
-        }
-
-        protected override void OnDetachingFrom(Entry bindable)
-        {
-            bindable.TextChanged -= OnTextChanged;
-            base.OnDetachingFrom(bindable);
-        }
-
-        void OnTextChanged(object sender, TextChangedEventArgs e)
+        protected override void OnTextChanged(object sender, TextChangedEventArgs e)
         {
             if (string.IsNullOrEmpty(e.NewTextValue))
             {

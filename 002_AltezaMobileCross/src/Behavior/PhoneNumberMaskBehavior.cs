@@ -6,21 +6,9 @@ namespace Alteza.Mobile.Cross.Behavior
     /// <summary>
     /// Keeps only the digits of a phone number and shows a ten-digit number as (XXX) XXX-XXXX.
     /// </summary>
-    public class PhoneNumberMaskBehavior : Behavior<Entry>
+    public class PhoneNumberMaskBehavior : EntryTextBehavior
     {
-        protected override void OnAttachedTo(Entry bindable)
-        {
-            base.OnAttachedTo(bindable);
-            bindable.TextChanged += OnTextChanged;
-        }
-
-        protected override void OnDetachingFrom(Entry bindable)
-        {
-            bindable.TextChanged -= OnTextChanged;
-            base.OnDetachingFrom(bindable);
-        }
-
-        void OnTextChanged(object sender, TextChangedEventArgs e)
+        protected override void OnTextChanged(object sender, TextChangedEventArgs e)
         {
             if (string.IsNullOrEmpty(e.NewTextValue))
             {

@@ -9,7 +9,6 @@ using Alteza.Mobile.Cross.ViewModels;
 using Alteza.Mobile.Cross.Views;
 using Alteza.Mobile.Droid;
 using Alteza.Mobile.Droid.Controls;
-using Alteza.Mobile.Model.Vehicle;
 using Android.App;
 using Android.Widget;
 using Google.Android.Material.Snackbar;
@@ -48,10 +47,7 @@ namespace Alteza.Mobile.Tests.Droid
         VehicleDetailViewModel OpenDetail()
         {
             host.SignIn("demo", "Demo2024");
-            var list = host.Find<Xamarin.Forms.ListView>();
-            var index = host.Run(() => list.ItemsSource.Cast<EventModel>().ToList().FindIndex(v => v.ServiceCode == "ABC123"));
-            host.Run(() => list.NotifyRowTapped(index, null));
-            host.WaitForIdle();
+            host.TapVehicle("ABC123");
             Assert.IsType<VehicleDetailView>(host.CurrentPage);
             return host.Run(() => (VehicleDetailViewModel)host.CurrentPage.BindingContext);
         }

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using System.Text.Json.Nodes;
 using Alteza.Mobile.Cross;
 using Alteza.Mobile.Cross.Controls.ViewModels;
@@ -14,7 +13,6 @@ using Alteza.Mobile.Cross.Views;
 using Alteza.Mobile.Cross.Views.SafetyRoute;
 using Alteza.Mobile.Model.SafetyRoute;
 using Alteza.Mobile.Model.Traffic;
-using Alteza.Mobile.Model.Vehicle;
 using Alteza.Mobile.Server;
 using Google.Android.Material.Snackbar;
 using Rg.Plugins.Popup.Pages;
@@ -419,10 +417,7 @@ namespace Alteza.Mobile.Tests.Jobs
         void OpenDetail(string serviceCode, string user = "demo", string password = "Demo2024")
         {
             host.SignIn(user, password);
-            var list = host.Find<ListView>();
-            var index = host.Run(() => list.ItemsSource.Cast<EventModel>().ToList().FindIndex(v => v.ServiceCode == serviceCode));
-            host.Run(() => list.NotifyRowTapped(index, null));
-            host.WaitForIdle();
+            host.TapVehicle(serviceCode);
             Assert.IsType<VehicleDetailView>(host.CurrentPage);
         }
 
@@ -452,16 +447,7 @@ namespace Alteza.Mobile.Tests.Jobs
         }
 
         /// <summary>The user leaves the field: its renderer reports the focus gained and lost.</summary>
-        void Leave(VisualElement entry)
-        {
-            var focused = (BindablePropertyKey)typeof(VisualElement).GetField("IsFocusedPropertyKey", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).GetValue(null);
-            host.Run(() =>
-            {
-                ((IElementController)entry).SetValueFromRenderer(focused, true);
-                ((IElementController)entry).SetValueFromRenderer(focused, false);
-            });
-            host.WaitForIdle();
-        }
+        void Leave(VisualElement entry) => host.ReportFocus(entry, true, false);
 
         Button ActivateButton() => host.Find<Button>(T("strSafetyRouteConfirmActive"));
 

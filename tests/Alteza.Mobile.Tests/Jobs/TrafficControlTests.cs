@@ -258,13 +258,9 @@ namespace Alteza.Mobile.Tests.Jobs
             return vehicle;
         }
 
-        /// <summary>Signed in, the user taps the vehicle's row in the list.</summary>
         void OpenDetail(string serviceCode)
         {
-            var list = host.Find<ListView>();
-            var index = host.Run(() => list.ItemsSource.Cast<EventModel>().ToList().FindIndex(v => v.ServiceCode == serviceCode));
-            host.Run(() => list.NotifyRowTapped(index, null));
-            host.WaitForIdle();
+            host.TapVehicle(serviceCode);
             Assert.IsType<VehicleDetailView>(host.CurrentPage);
         }
 
@@ -297,17 +293,8 @@ namespace Alteza.Mobile.Tests.Jobs
             return place;
         }
 
-        /// <summary>The user enters the field: its renderer reports the focus gained.</summary>
-        void Focus(VisualElement entry)
-        {
-            var focused = (BindablePropertyKey)typeof(VisualElement).GetField("IsFocusedPropertyKey", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).GetValue(null);
-            host.Run(() =>
-            {
-                ((IElementController)entry).SetValueFromRenderer(focused, false);
-                ((IElementController)entry).SetValueFromRenderer(focused, true);
-            });
-            host.WaitForIdle();
-        }
+        /// <summary>The user enters the field.</summary>
+        void Focus(VisualElement entry) => host.ReportFocus(entry, false, true);
 
         void Tap(View view)
         {
@@ -324,15 +311,9 @@ namespace Alteza.Mobile.Tests.Jobs
         /// <summary>The page's first view that listens for taps (its back or search button).</summary>
         View FirstTappable() => host.Run(() => host.CurrentPage.Descendants().OfType<View>().First(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()));
 
-        /// <summary>The user taps the row: the tap the row's template listens for.</summary>
         void TapRow(ListView list, int index)
         {
-            host.Run(() =>
-            {
-                var row = ((ViewCell)list.TemplatedItems[index]).View;
-                var tap = new[] { row }.Concat(row.Descendants().OfType<View>()).SelectMany(v => v.GestureRecognizers.OfType<TapGestureRecognizer>()).First();
-                tap.Command.Execute(tap.CommandParameter);
-            });
+            host.TapRow(list, index);
             host.WaitForIdle();
         }
     }

@@ -130,22 +130,18 @@ namespace Alteza.Mobile.Tests.Jobs
         /// page: the row of the item, or the row that shows the text.</summary>
         void TapCell<T>(Func<T, bool> item, bool row = false, string text = null)
         {
-            host.Run(() =>
+            var list = host.Run(() => host.CurrentPage.Descendants().OfType<ListView>().First(l => l.ItemsSource is IEnumerable<T> && Shown(l)));
+            var index = host.Run(() =>
             {
-                var list = host.CurrentPage.Descendants().OfType<ListView>().First(l => l.ItemsSource is IEnumerable<T> && Shown(l));
                 var cells = list.TemplatedItems;
-                var index = text == null
+                return text == null
                     ? list.ItemsSource.Cast<T>().ToList().FindIndex(x => item(x))
                     : Enumerable.Range(0, cells.Count).First(i => ((ViewCell)cells[i]).View.Descendants().OfType<Label>().Any(l => l.Text == text));
-                if (row)
-                {
-                    list.NotifyRowTapped(index, null);
-                    return;
-                }
-                var view = ((ViewCell)cells[index]).View;
-                var tap = new[] { view }.Concat(view.Descendants().OfType<View>()).SelectMany(v => v.GestureRecognizers).OfType<TapGestureRecognizer>().First();
-                tap.Command.Execute(tap.CommandParameter);
             });
+            if (row)
+                host.Run(() => list.NotifyRowTapped(index, null));
+            else
+                host.TapRow(list, index);
             Settle();
         }
 
