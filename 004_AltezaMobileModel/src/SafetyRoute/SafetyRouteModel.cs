@@ -50,7 +50,7 @@ namespace Alteza.Mobile.Model.SafetyRoute
         public string DriverName { get; set; }
         public string DriverTelephone { get; set; }
         public string DriverIdentification { get; set; }
-        public List<UserContactModel> Contacts { get; set; }
+        public List<UserContactModel> Contacts { get; set; } = new List<UserContactModel>();
         public List<SafeyRouteNotificationsModel> Notifications { get; set; }
         public SafeModeLastLocationModel LastLocation { get; set; }
 

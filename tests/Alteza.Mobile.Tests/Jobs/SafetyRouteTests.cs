@@ -143,13 +143,22 @@ namespace Alteza.Mobile.Tests.Jobs
                 Assert.IsType<SafetyRouteConfigurationView>(host.CurrentPage);
                 Assert.Equal("DEF456", host.Run(() => host.Find<Entry>("Vehicle").Text));
 
-                Tap(host.Run(() => (View)host.CurrentPage.Descendants().OfType<SearchBar>().Single().Parent));
-                Assert.IsType<SafetyRouteSearchPlaceView>(host.CurrentPage);
-                Assert.Equal("DEF456", host.Run(() => Page<SafetyRouteSearchPlaceViewModel>().Configuration.PhysicalId));
+                var place = SearchDestination("Andino");
+                var shortSetup = Page<SafetyRouteShortConfigurationViewModel>();
+                Assert.Equal("DEF456", host.Run(() => shortSetup.Configuration.PhysicalId));
+                Assert.Equal(place, host.Run(() => shortSetup.Configuration.ArrivalAddress));
+                CheckContact("Carlos Ruiz");
+                host.Run(() => ActivateButton().Command.Execute(null));
+                host.WaitForIdle();
+
+                var sent = ActiveRoutes("DEF456").Single().ToJsonString();
+                Assert.Contains("Laura", sent);
+                Assert.DoesNotContain("Carlos", sent);
             }
             finally
             {
                 ForgetNotification();
+                EndRoutes("DEF456");
             }
         }
 
