@@ -343,7 +343,7 @@ namespace Alteza.Mobile.Cross.Views
 
                 var times = new StackLayout { Spacing = 2, HorizontalOptions = LayoutOptions.End };
                 var initialDate = new Label { FontSize = 12, TextColor = (Color)FindResource("colorDescriptionText") };
-                initialDate.SetBinding(Label.TextProperty, new Binding("InitialDate", converter: (IValueConverter)FindResource("DateUserPreferencesConverter")));
+                initialDate.SetBinding(Label.TextProperty, new Binding("InitialDate", stringFormat: "{0:dd/MM/yyyy h:mm tt}"));
                 times.Children.Add(initialDate);
                 var time = new Label { FontSize = 12, FontAttributes = FontAttributes.Bold, TextColor = (Color)FindResource("colorBlackText") };
                 time.SetBinding(Label.TextProperty, "Time");

@@ -135,7 +135,7 @@ namespace Alteza.Mobile.Tests.Jobs
             Assert.IsType<ContactDetailView>(host.CurrentPage);
             Assert.Equal(T("strContactUsLower"), host.Run(() => host.CurrentPage.Title));
             var rows = host.Run(() => Cells(host.Find<ListView>()).Select(v => v.Descendants().OfType<Label>().Select(l => l.Text).ToArray()).ToList());
-            Assert.Equal(new[] { new[] { "Línea de atención", "+5716012345" }, new[] { "Correo de soporte", "soporte@example.com" } }, rows);
+            Assert.Equal(new[] { new[] { T("strNationalline"), "+5716012345" }, new[] { T("strContactsCustomerServiceEmail"), "soporte@example.com" } }, rows);
 
             TapCell(0);
             var dial = Instrumentation.StartedActivities.Last();

@@ -120,6 +120,8 @@ namespace Alteza.Mobile.Tests.Jobs
             host.Run(() => list.NotifyRowTapped(index, null));
             host.WaitUntil(() => host.CurrentPage is InvoiceDetailView && !Progress);
             Assert.NotNull(host.Find<Label>("50001"));
+            // The amount under the number and the total: the data's InvoiceTotal.
+            Assert.Equal(2, host.Run(() => host.CurrentPage.Descendants().OfType<Label>().Count(l => l.Text == Money(1250000))));
             Assert.True(host.Run(() => host.Find<Label>(string.Format(T("strNoticeSuspendedForDays"), 5)).IsVisible));
             Assert.NotNull(host.Find<Label>(T("strStateInvoiceToPay")));
 

@@ -49,6 +49,13 @@ namespace Alteza.Mobile.Tests.Jobs
                 Assert.Equal("GHI789", host.Run(() => setup.Configuration.PhysicalId));
                 Assert.False(host.Run(() => ActivateButton().IsEnabled));
 
+                // The contact tip gives the country's national line.
+                Tap(host.Run(() => host.CurrentPage.Descendants().OfType<Image>().Single(i => i.Source is FileImageSource f && f.File == "info_24dp")));
+                Assert.IsType<SafetyRouteContactInfoView>(host.CurrentPage);
+                Assert.Contains("+5716012345", host.Run(() => host.CurrentPage.Descendants().OfType<Label>().Where(l => l.FormattedText != null).SelectMany(l => l.FormattedText.Spans).Select(s => s.Text).ToList()));
+                Tap(host.Run(() => host.CurrentPage.Descendants().OfType<Grid>().First(g => g.GestureRecognizers.Count > 0)));
+                Assert.IsType<SafetyRouteShortConfigurationView>(host.CurrentPage);
+
                 // Every emergency contact comes checked; the user leaves one out.
                 CheckContact("Carlos Ruiz");
                 var place = SearchDestination("Aeropuerto");

@@ -421,6 +421,11 @@ namespace Alteza.Mobile.Tests.Jobs
             var segments = Rows<VehicleRouteEventModel>();
             Assert.Equal(4, segments.Count);
             Assert.Equal("Avenida Boyacá # 12-40", segments[1].EndAddress);
+            // The report comes in the user's zone: each segment starts at the data's time.
+            var cells = host.Run(() => host.CurrentPage.Descendants().OfType<ListView>().First(l => l.ItemsSource is IEnumerable<VehicleRouteEventModel>).TemplatedItems
+                .Select(c => ((ViewCell)c).View.Descendants().OfType<Label>().Select(l => l.Text).ToList()).ToList());
+            Assert.Contains(host.Run(() => DateTime.Today.ToString("dd/MM/yyyy h:mm tt")), cells[0]);
+            Assert.Contains(host.Run(() => DateTime.Today.Add(new TimeSpan(6, 10, 0)).ToString("dd/MM/yyyy h:mm tt")), cells[1]);
 
             // The stop is shown by a pin of its own.
             Func<int> stopPins = () => host.Run(() => map.Pins.Count(p => Math.Abs(p.Position.Latitude - 4.63) < 1e-6));
@@ -491,7 +496,7 @@ namespace Alteza.Mobile.Tests.Jobs
             TapText(T("strUseWhatsApp"));
             Assert.Equal("https://wa.me/573001234567", Browser.Opened.Skip(opened).Single());
             var dialled = PhoneDialer.Dialled.Count;
-            TapText(T("strUseCallPhone") + " ");
+            TapText(T("strUseCallPhone") + " " + T("strNationalline"));
             Assert.Equal("+5716012345", PhoneDialer.Dialled.Skip(dialled).Single());
         }
 
