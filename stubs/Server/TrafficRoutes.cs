@@ -1,6 +1,6 @@
 // Stand-in routes (stubs/Server) of the vendor's traffic-control API: the routes assigned to
-// vehicles, one trip each, and their history (data.json "trafficRoutes"). It takes no token, as
-// the app calls it. Written from the app's repositories and entities.
+// vehicles, one trip each, their states and their history (data.json "trafficRoutes"). It takes
+// no token, as the app calls it. Written from the app's repositories and entities.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -76,6 +76,22 @@ namespace Alteza.Mobile.Server
                     trip["endDate"] = Store.Iso(DateTime.UtcNow);
                     return Results.Json(Answer(trip), statusCode: StatusCodes.Status201Created);
                 });
+            });
+
+            // The state of each unfinished route of the customer: assigned, on its way, or arrived.
+            route.MapGet("/{idClient:int}", (int idClient) =>
+            {
+                lock (store)
+                {
+                    return Results.Json(new JsonArray(store.Items("trafficRoutes").Where(r => Store.Num(r, "customerId") == idClient && r["endDate"] == null).Select(r => (JsonNode)new JsonObject
+                    {
+                        ["idRoute"] = Store.Str(r, "IdRoute"),
+                        ["idTrip"] = Store.Str(r, "IdTrip"),
+                        ["userName"] = Store.Str(r, "user"),
+                        ["serviceCode"] = Store.Str(r, "serviceCode"),
+                        ["state"] = r["arrivalDate"] != null ? "ARRIVED" : r["startDate"] != null ? "ON_ROUTE" : "ASSIGNED",
+                    }).ToArray()));
+                }
             });
 
             // The dates are "yyyy-MM-dd HH:mm:ss" in UTC; userId is the user's name, whose customer's

@@ -28,6 +28,7 @@ using Alteza.Mobile.Model.Dto;
 using Alteza.Mobile.Model.Enumerations;
 using Alteza.Mobile.Model.Invoice;
 using Alteza.Mobile.Model.SafetyRoute;
+using Alteza.Mobile.Model.Traffic;
 using Alteza.Mobile.Model.Vehicle;
 using Action = Alteza.Mobile.Cross.Enum.Action;
 using CommandModel = Alteza.Mobile.Model.Vehicle.CommandModel;
@@ -169,6 +170,14 @@ namespace Alteza.Mobile.Cross.ViewModels {
                 // HasVehicles takes the service's result, while the list itself comes from
                 // synchronizedService.Vehicles.
                 HasVehicles = await synchronizedService.GetVehicles(User);
+                // Each listed vehicle takes its route state from the client's route states.
+                if (HasVehicles && NetworkService.IsNetworkAvailable) {
+                    var states = await trafficControlService.GetStatusVehicles(User.CustomerId.ToString());
+                    foreach (var vehicle in VehiclesSource) {
+                        var state = states.FirstOrDefault(s => s.ServiceCode == vehicle.ServiceCode);
+                        if (state != null) vehicle.TrafficRoute = new TrafficRouteModel { RouteId = state.RouteId, TripId = state.TripId, StateRoute = state.StateRoute };
+                    }
+                }
                 await synchronizedService.RealTimeManager(User.Preferences.IsRealTime);
             }
             catch (Exception e) {

@@ -22,8 +22,8 @@ namespace Alteza.Mobile.Tests.Jobs
     /// The route jobs (J23-J25). TrafficControlRepository.IsBetaNewFeature keeps their menu
     /// entries hidden, so each test begins behind that switch: it hands the detail's action
     /// command, or the list's command runner, the entry the menu would hold once the switch opens.
-    /// The routes are the user demo's: ABC123's are made and removed here, DEF456 has the finished
-    /// ones of data.json.
+    /// The routes are the user demo's: ABC123's and GHI789's are made and removed here, DEF456 has
+    /// the finished ones of data.json.
     /// </summary>
     [Collection(AppCollection.Name)]
     public class TrafficControlTests
@@ -135,36 +135,43 @@ namespace Alteza.Mobile.Tests.Jobs
         }
 
         [Fact]
-        public void FinishingARouteFromTheDetailEndsItAndFinishingItAgainFromTheListFails()
+        public void AnAssignedRouteIsLoadedOnTheRowAndDetailAndFinishingItEndsItOnce()
         {
+            var run = typeof(VehicleViewModel).GetMethod("ExecuteCommand", BindingFlags.NonPublic | BindingFlags.Instance);
             try
             {
-                var route = Add("ABC123", finished: false);
-                host.SignIn("demo", "Demo2024");
-                OnRoute(route);
-                OpenDetail("ABC123");
-                var detail = Page<VehicleDetailViewModel>();
-                Assert.NotEmpty(host.Run(() => detail.MapView.PolylineRoute.Positions.ToList()));
+                foreach (var serviceCode in new[] { "ABC123", "GHI789" })
+                {
+                    OpenAssignRoute(serviceCode);
+                    SearchDestination("Andino");
+                    Tap(host.Find<Button>(T("strAssign")));
+                    var route = Routes(serviceCode).Single();
+                    var row = Row(serviceCode);
+                    Assert.Equal((Store.Str(route, "IdRoute"), Store.Str(route, "IdTrip"), "ASSIGNED"), host.Run(() => (row.TrafficRoute.RouteId, row.TrafficRoute.TripId, row.TrafficRoute.StateRoute)));
 
-                var shown = Toast.Shown.Count;
-                host.Run(() => detail.NavigateActionsVehicleCommand.Execute(new MenuActionsModel { Type = MenuActionsModel.CommandType.FinishRoute }));
-                host.WaitForIdle();
+                    OpenDetail(serviceCode);
+                    var detail = Page<VehicleDetailViewModel>();
+                    Assert.NotEmpty(host.Run(() => detail.MapView.PolylineRoute.Positions.ToList()));
+                    var shown = Toast.Shown.Count;
+                    host.Run(() => detail.NavigateActionsVehicleCommand.Execute(new MenuActionsModel { Type = MenuActionsModel.CommandType.FinishRoute }));
+                    host.WaitForIdle();
 
-                Assert.Contains(string.Format(T("strMessageFinishRoute"), "ABC123"), Toast.Shown.Skip(shown).Select(t => t.Text));
-                Assert.IsType<VehicleView>(host.CurrentPage);
-                Assert.NotNull(Routes("ABC123").Single()["endDate"]);
+                    Assert.Contains(string.Format(T("strMessageFinishRoute"), serviceCode), Toast.Shown.Skip(shown).Select(t => t.Text));
+                    Assert.IsType<VehicleView>(host.CurrentPage);
+                    Assert.NotNull(Routes(serviceCode).Single()["endDate"]);
+                    Assert.Null(host.Run(() => Row(serviceCode).TrafficRoute));
 
-                // The list's command runner, given the menu's "finish" for the same route.
-                var vehicle = OnRoute(route);
-                var list = Page<VehicleViewModel>();
-                var run = typeof(VehicleViewModel).GetMethod("ExecuteCommand", BindingFlags.NonPublic | BindingFlags.Instance);
-                host.Run(() => (System.Threading.Tasks.Task)run.Invoke(list, new object[] { new CommandModel { Type = CommandModel.CommandType.FinishRoute }, vehicle }));
-                Assert.Equal(T("strFailedFinishRoute"), host.Run(() => host.Dialogs.Last().Message));
-                host.AnswerDialog(T("strAccept"));
+                    // The list's command runner, given the menu's "finish" for the row as it was loaded.
+                    var list = Page<VehicleViewModel>();
+                    host.Run(() => (System.Threading.Tasks.Task)run.Invoke(list, new object[] { new CommandModel { Type = CommandModel.CommandType.FinishRoute }, row }));
+                    Assert.Equal(T("strFailedFinishRoute"), host.Run(() => host.Dialogs.Last().Message));
+                    host.AnswerDialog(T("strAccept"));
+                }
             }
             finally
             {
                 RemoveRoutes("ABC123");
+                RemoveRoutes("GHI789");
             }
         }
 
@@ -246,16 +253,11 @@ namespace Alteza.Mobile.Tests.Jobs
             }
         }
 
-        /// <summary>
-        /// The list's row of the vehicle marked with the route, as the server's route state would
-        /// hand it on (nothing in the app loads that state).
-        /// </summary>
-        EventModel OnRoute(JsonObject route)
+        /// <summary>The list's row of the vehicle.</summary>
+        EventModel Row(string serviceCode)
         {
             var list = host.Find<ListView>();
-            var vehicle = host.Run(() => list.ItemsSource.Cast<EventModel>().Single(v => v.ServiceCode == Store.Str(route, "serviceCode")));
-            host.Run(() => vehicle.TrafficRoute = new TrafficRouteModel { RouteId = Store.Str(route, "IdRoute"), TripId = Store.Str(route, "IdTrip"), StateRoute = "ON_ROUTE" });
-            return vehicle;
+            return host.Run(() => list.ItemsSource.Cast<EventModel>().Single(v => v.ServiceCode == serviceCode));
         }
 
         void OpenDetail(string serviceCode)
@@ -264,11 +266,11 @@ namespace Alteza.Mobile.Tests.Jobs
             Assert.IsType<VehicleDetailView>(host.CurrentPage);
         }
 
-        /// <summary>Signed in as demo, ABC123's detail, its "assign route" action.</summary>
-        AssignRouteViewModel OpenAssignRoute()
+        /// <summary>Signed in as demo, the vehicle's detail, its "assign route" action.</summary>
+        AssignRouteViewModel OpenAssignRoute(string serviceCode = "ABC123")
         {
             host.SignIn("demo", "Demo2024");
-            OpenDetail("ABC123");
+            OpenDetail(serviceCode);
             host.Run(() => Page<VehicleDetailViewModel>().NavigateActionsVehicleCommand.Execute(new MenuActionsModel { Type = MenuActionsModel.CommandType.AssignRoute }));
             host.WaitForIdle();
             Assert.IsType<AssignRouteView>(host.CurrentPage);
