@@ -32,6 +32,15 @@ namespace Xamarin.Forms.Platform.Android
         {
             this.application = application ?? throw new System.ArgumentNullException(nameof(application));
             Application.SetCurrentApplication(application);
+            // As on Android, a new main page gets a new platform: the old one's modal pages go with it.
+            application.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(Application.MainPage))
+                {
+                    for (var i = application.NavigationProxy.ModalStack.Count; i > 0; i--)
+                        application.NavigationProxy.PopModalAsync(false);
+                }
+            };
             Platform.Attach(this);
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Android host: Android.Net, Android.Provider, Android.Telephony, Android.Text,
+// Stand-in for the Android host: Android.Net, Android.Provider, Android.Telephony, Android.Text(.Method),
 // AndroidX (Core, AppCompat), Material (Snackbar, TextInputLayout), Play services maps and the
 // tooltips binding (Com.Tomergoldst.Tooltips). Permission requests and snackbars wait for a user of
 // the stand-in: a permission request is a dialog in Dialog.Showing, snackbars stay in Snackbar.Shown.
@@ -12,9 +12,11 @@ using System.Text.RegularExpressions;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
+using Android.Content.Res;
 using Android.Graphics;
 using Android.OS;
 using Android.Text;
+using Android.Text.Method;
 using Android.Views;
 using Android.Widget;
 
@@ -118,6 +120,18 @@ namespace Android.Text
 
     public interface ISpanned
     {
+    }
+}
+
+namespace Android.Text.Method
+{
+    public interface ITransformationMethod
+    {
+    }
+
+    public class PasswordTransformationMethod : Java.Lang.Object, ITransformationMethod
+    {
+        public static PasswordTransformationMethod Instance { get; } = new PasswordTransformationMethod();
     }
 }
 
@@ -240,11 +254,22 @@ namespace Google.Android.Material.TextField
 {
     public class TextInputLayout : LinearLayout
     {
+        /// <summary>Its end icon: with the password toggle on, a tap shows the field's text or hides
+        /// it again, as Material's toggle does.</summary>
         public TextInputLayout(Context context) : base(context)
         {
+            var endIcon = new ImageView(context) { Id = Resources.AppId("id", "text_input_end_icon", true) };
+            endIcon.Click += (sender, e) =>
+            {
+                if (PasswordVisibilityToggleEnabled)
+                    EditText.TransformationMethod = EditText.TransformationMethod is PasswordTransformationMethod ? null : PasswordTransformationMethod.Instance;
+            };
+            AddView(endIcon);
         }
 
         public string Hint { get; set; }
+
+        public bool PasswordVisibilityToggleEnabled { get; set; }
 
         /// <summary>The text field inside the layout.</summary>
         public EditText EditText => Find(this);

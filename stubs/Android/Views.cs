@@ -9,6 +9,7 @@ using Android.Content;
 using Android.Content.Res;
 using Android.Graphics;
 using Android.Graphics.Drawables;
+using Android.Text.Method;
 using Android.Widget;
 using Google.Android.Material.TextField;
 
@@ -148,6 +149,7 @@ namespace Android.Views
     public class LayoutInflater : Java.Lang.Object
     {
         private static readonly XNamespace android = "http://schemas.android.com/apk/res/android";
+        private static readonly XNamespace app = "http://schemas.android.com/apk/res-auto";
         private readonly Context context;
 
         private LayoutInflater(Context context)
@@ -175,7 +177,7 @@ namespace Android.Views
             switch (tag.Substring(tag.LastIndexOf('.') + 1))
             {
                 case "TextInputLayout":
-                    view = new TextInputLayout(context) { Hint = (string)element.Attribute(android + "hint") };
+                    view = new TextInputLayout(context) { Hint = (string)element.Attribute(android + "hint"), PasswordVisibilityToggleEnabled = (bool?)element.Attribute(app + "passwordToggleEnabled") ?? false };
                     break;
                 case "EditText":
                 case "TextInputEditText":
@@ -201,6 +203,8 @@ namespace Android.Views
             var text = (string)element.Attribute(android + "text");
             if (text != null && view is TextView textView)
                 textView.Text = text;
+            if (((string)element.Attribute(android + "inputType"))?.Split('|').Contains("textPassword") == true)
+                ((TextView)view).TransformationMethod = PasswordTransformationMethod.Instance;
             foreach (var child in element.Elements())
                 ((ViewGroup)view).AddView(Create(child));
             return view;

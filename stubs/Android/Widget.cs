@@ -7,6 +7,7 @@ using Android.Content.Res;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Text;
+using Android.Text.Method;
 using Android.Views;
 
 namespace Android.Widget
@@ -57,6 +58,9 @@ namespace Android.Widget
         }
 
         public float TextSize { get; set; } = 14;
+
+        /// <summary>A password's PasswordTransformationMethod hides the text; null shows it.</summary>
+        public ITransformationMethod TransformationMethod { get; set; }
 
         public Typeface Typeface { get; set; } = Typeface.Default;
 

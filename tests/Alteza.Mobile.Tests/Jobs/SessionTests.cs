@@ -9,17 +9,21 @@ using Alteza.Mobile.Cross.ViewModels;
 using Alteza.Mobile.Cross.ViewModels.Base;
 using Alteza.Mobile.Cross.Views;
 using Alteza.Mobile.Droid;
+using Alteza.Mobile.Droid.Controls;
 using Alteza.Mobile.Model.Setting;
 using Alteza.Mobile.Server;
 using Android.App;
 using Android.Content;
+using Android.Text.Method;
 using Android.Widget;
+using Google.Android.Material.TextField;
 using Microsoft.Extensions.DependencyInjection;
 using Plugin.AzurePushNotification;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
 using Application = Xamarin.Forms.Application;
+using Platform = Xamarin.Forms.Platform.Android.Platform;
 
 namespace Alteza.Mobile.Tests.Jobs
 {
@@ -213,8 +217,8 @@ namespace Alteza.Mobile.Tests.Jobs
             Assert.Equal(Text("strLoginFields"), host.Dialogs.Last().Message);
         }
 
-        /// <summary>The eye beside the password (the page shows it on iOS; Android's own toggle
-        /// would be the Material field's, which the host stand-in doesn't draw).</summary>
+        /// <summary>The eye beside the password (the page shows it on iOS) and Android's own toggle,
+        /// the end icon of the password's Material field.</summary>
         [Fact]
         public void ShowPasswordRevealsAndHidesThePassword()
         {
@@ -227,6 +231,16 @@ namespace Alteza.Mobile.Tests.Jobs
 
             Tap(host.Find<Grid>("gridiOS"));
             Assert.True(host.Run(() => password.IsPassword));
+
+            var field = host.Run(() => ((ExtendedEntryRenderer)Platform.GetRenderer(password)).FindViewById<TextInputLayout>(Resource.Id.Tint_Password_TextInputLayout));
+            var eye = field.FindViewById(field.Resources.GetIdentifier("text_input_end_icon", "id", null));
+            host.Run(() => field.EditText.Text = "Demo2024");
+            Assert.Equal("Demo2024", host.Run(() => password.Text));
+            Assert.IsType<PasswordTransformationMethod>(field.EditText.TransformationMethod);
+            host.Run(() => eye.PerformClick());
+            Assert.Null(field.EditText.TransformationMethod);
+            host.Run(() => eye.PerformClick());
+            Assert.IsType<PasswordTransformationMethod>(field.EditText.TransformationMethod);
         }
 
         [Fact]
@@ -301,6 +315,12 @@ namespace Alteza.Mobile.Tests.Jobs
             host.Run(() => login.Command.Execute(null));
             host.WaitForIdle();
             Assert.IsType<LoginView>(host.CurrentPage);
+
+            // Another alarm opens the app: the detail's back arrow leads Home, to the Alerts tab.
+            Relaunch(new Intent().PutExtra("action", "alarmsplatform").PutExtra("idAlarm", "6f1c1c9e-2f0e-4a51-9a43-1b2f0f6d7a02"));
+            Assert.IsType<AlarmDetailView>(host.CurrentPage);
+            Tap(host.Run(() => host.CurrentPage.Descendants().OfType<Image>().First()));
+            Assert.IsType<AlarmView>(host.CurrentPage);
         }
     }
 }
