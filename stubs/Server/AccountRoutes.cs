@@ -139,10 +139,19 @@ namespace Alteza.Mobile.Server
             });
 
             // The contact routes take the Keycloak access token.
-            monolith.MapGet("/api/v2/oauth/Contact", (HttpRequest request, int customerId) => Owned(store, request, customerId,
+            monolith.MapGet("/v2/oauth/Contact", (HttpRequest request, int customerId) => Owned(store, request, customerId,
                 () => new JsonArray(store.Items("contacts").Where(c => Store.Num(c, "CustomerId") == customerId).Select(c => c.DeepClone()).ToArray())));
+            // The customer's emergency contacts, then the contacts the app saved, in their shape; a
+            // saved contact's country is the one of its number's calling code.
             monolith.MapGet("/v2/oauth/Contact/emergency/{customerId}", (HttpRequest request, int customerId) => Owned(store, request, customerId,
-                () => new JsonArray(store.Items("emergencyContacts").Where(c => Store.Num(c, "customerId") == customerId).Select(c => c.DeepClone()).ToArray())));
+                () => new JsonArray(store.Items("emergencyContacts").Where(c => Store.Num(c, "customerId") == customerId).Select(c => c.DeepClone())
+                    .Concat(store.Items("contacts").Where(c => Store.Num(c, "CustomerId") == customerId).Select(c => new JsonObject
+                    {
+                        ["Name"] = Store.Str(c, "ContactName"),
+                        ["Email"] = Store.Str(c, "Email"),
+                        ["Phone1"] = Store.Str(c, "Phone"),
+                        ["CountryName"] = store.Items("countries").Where(k => Store.Str(c, "Phone").StartsWith("+" + Store.Str(k, "CallingCode"))).Select(k => Store.Str(k, "Name")).FirstOrDefault(),
+                    })).ToArray())));
             monolith.MapPost("/v2/oauth/Contact", (HttpRequest request) => SaveContact(store, request, true));
             monolith.MapPut("/v2/oauth/Contact", (HttpRequest request) => SaveContact(store, request, false));
 

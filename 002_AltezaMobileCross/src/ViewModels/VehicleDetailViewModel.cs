@@ -120,6 +120,8 @@ namespace Alteza.Mobile.Cross.ViewModels
 
         public SafetyRouteDetailViewModel SafetyRouteDetailContext { get; set; }
 
+        public SafetyRouteContactViewModel SafetyRouteContactContext { get; set; }
+
         #endregion Public Properties
 
         #region Commands
@@ -199,6 +201,8 @@ namespace Alteza.Mobile.Cross.ViewModels
             // The safety route detail shares this view's map instance, so both draw on the same
             // map.
             SafetyRouteDetailContext.MapView = MapView;
+
+            SafetyRouteContactContext = Startup.Resolve<SafetyRouteContactViewModel>();
         }
 
         #endregion Construct
@@ -436,6 +440,8 @@ namespace Alteza.Mobile.Cross.ViewModels
                     VehicleDetail.Event = Event;
                     SafetyRouteContext.VehicleSource = VehicleDetail;
                     SafetyRouteDetailContext.ServiceSource = Event.SafetyRoute;
+                    SafetyRouteContactContext.ServiceCode = Event.ServiceCode;
+                    SafetyRouteContactContext.GetContact().ConfigureAwait(false);
                     HideProgressDialog();
                 }
                 else

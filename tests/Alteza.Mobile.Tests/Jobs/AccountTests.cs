@@ -21,8 +21,8 @@ using Xunit;
 namespace Alteza.Mobile.Tests.Jobs
 {
     /// <summary>
-    /// The Account tab and what its menu opens (preferences, contact us, feedback e-mail, contract),
-    /// and the satisfaction survey that the Vehicles and Alerts tabs offer.
+    /// The Account tab and what its menu opens (preferences, user contacts, contact us, feedback
+    /// e-mail, contract), and the satisfaction survey that the Vehicles and Alerts tabs offer.
     /// </summary>
     [Collection(AppCollection.Name)]
     public class AccountTests
@@ -43,13 +43,13 @@ namespace Alteza.Mobile.Tests.Jobs
             Assert.Contains($"Alteza {DateTime.Now.Year}", labels);
             Assert.Contains("demo", labels);
             Assert.Contains("ID: " + CrossDeviceInfo.Current.Id, labels);
-            Assert.Equal(new[] { "strConfiguration", "strNotificationConfiguration", "strContactUsLower", "strFeedback", "strContract", "strSignOut" }.Select(T), MenuTexts());
+            Assert.Equal(new[] { "strConfiguration", "strNotificationConfiguration", "strUserContacts", "strContactUsLower", "strFeedback", "strContract", "strSignOut" }.Select(T), MenuTexts());
 
             // Without the alarm role there are no notification settings; country 2's menu has no contract.
             Account("taller", "Taller2024");
-            Assert.Equal(new[] { "strConfiguration", "strContactUsLower", "strFeedback", "strContract", "strSignOut" }.Select(T), MenuTexts());
+            Assert.Equal(new[] { "strConfiguration", "strUserContacts", "strContactUsLower", "strFeedback", "strContract", "strSignOut" }.Select(T), MenuTexts());
             Account("quito", "Quito2024");
-            Assert.Equal(new[] { "strConfiguration", "strNotificationConfiguration", "strContactUsLower", "strFeedback", "strSignOut" }.Select(T), MenuTexts());
+            Assert.Equal(new[] { "strConfiguration", "strNotificationConfiguration", "strUserContacts", "strContactUsLower", "strFeedback", "strSignOut" }.Select(T), MenuTexts());
         }
 
         [Fact]
@@ -125,6 +125,15 @@ namespace Alteza.Mobile.Tests.Jobs
                 Connectivity.NetworkAccess = NetworkAccess.Internet;
                 host.WaitForIdle();
             }
+        }
+
+        [Fact]
+        public void UserContactsListsTheContactsOfTheServer()
+        {
+            Account("demo", "Demo2024");
+            TapMenu("strUserContacts");
+            Assert.IsType<UserContactSettingView>(host.CurrentPage);
+            Assert.Equal(new[] { "Laura Gómez", "Carlos Ruiz" }, host.Run(() => Cells(host.Find<ListView>()).Select(v => v.Descendants().OfType<Label>().First().Text).ToArray()));
         }
 
         [Fact]

@@ -203,15 +203,29 @@ namespace Alteza.Mobile.Tests.Jobs
         [Fact]
         public void ContactChannelsLeadToTheCountrysPhoneAndEmail()
         {
-            OpenPayments();
-            // Nothing on the tab is bound to it: the tab's own command is the code's one way there.
-            host.Run(() => ((InvoiceResumeViewModel)host.CurrentPage.BindingContext).GoToContactCommand.Execute(null));
-            host.WaitUntil(() => host.CurrentPage is ContactView && host.Run(() => host.Find<ListView>().ItemsSource) != null);
+            var store = host.Server.Services.GetRequiredService<Store>();
+            // Ecuador's menu leaves the Payments tab out; here it shows it, to reach Ecuador's channels too.
+            var payments = store.Data["menus"]["2"].AsArray().Single(m => Store.Str(m, "Key") == "Payments");
+            try
+            {
+                lock (store)
+                    payments["Enable"] = true;
+                foreach (var (user, password, channels) in new[] { ("demo", "Demo2024", new[] { "+5716012345", "soporte@example.com" }), ("quito", "Quito2024", new[] { "+59322345678", "soporte.ec@example.com" }) })
+                {
+                    OpenPayments(user, password);
+                    Tap(host.Find<Label>(T("strContactUsLower")));
+                    host.WaitUntil(() => host.CurrentPage is ContactView && host.Run(() => host.Find<ListView>().ItemsSource) != null);
 
-            Tap(Row(host.Find<ListView>(), _ => true));
-            host.WaitUntil(() => host.CurrentPage is ContactDetailView);
-            var channels = host.Run(() => host.Find<ListView>().ItemsSource.Cast<ContactInformationModel>().Select(c => c.Value).ToList());
-            Assert.Equal(new[] { "+5716012345", "soporte@example.com" }, channels);
+                    Tap(Row(host.Find<ListView>(), _ => true));
+                    host.WaitUntil(() => host.CurrentPage is ContactDetailView);
+                    Assert.Equal(channels, host.Run(() => host.Find<ListView>().ItemsSource.Cast<ContactInformationModel>().Select(c => c.Value).ToArray()));
+                }
+            }
+            finally
+            {
+                lock (store)
+                    payments["Enable"] = false;
+            }
         }
 
         static string T(string key) => Alteza.Mobile.Cross.Startup.Resolve<ITranslateService>().Get(key);
@@ -220,12 +234,13 @@ namespace Alteza.Mobile.Tests.Jobs
 
         bool Progress => Dialog.Showing.OfType<ProgressDialog>().Any();
 
-        void OpenPayments()
+        void OpenPayments(string user = "demo", string password = "Demo2024")
         {
-            host.SignIn("demo", "Demo2024");
+            host.SignIn(user, password);
             var home = host.Run(() => (TabbedPage)host.CurrentPage.Parent);
             host.Run(() => home.CurrentPage = home.Children.OfType<InvoiceResumeView>().Single());
-            host.WaitUntil(() => host.Find<Label>(T("strInvoice") + " (2)") != null && !Progress);
+            // Only demo's customer has invoices: its two load.
+            host.WaitUntil(() => (user != "demo" || host.Find<Label>(T("strInvoice") + " (2)") != null) && !Progress);
         }
 
         /// <summary>A user taps "pay" on the Payments tab; the app waits four seconds on the way.</summary>

@@ -252,11 +252,7 @@ namespace Alteza.Mobile.Tests.Jobs
             }
             finally
             {
-                lock (Store)
-                {
-                    foreach (var key in Store.Onboarding.Keys.Where(k => k.StartsWith("quito|")).ToList())
-                        Store.Onboarding.Remove(key);
-                }
+                ForgetOnboarding("quito");
             }
         }
 
@@ -264,39 +260,68 @@ namespace Alteza.Mobile.Tests.Jobs
         public void EmergencyContactsComeFromTheServerAndANewContactIsSaved()
         {
             OpenDetail("GHI789");
+            Assert.Contains("Laura Gómez", Labels());
             Tap(Badge("btnUnFocusedModoSeguro"));
             var contacts = host.Run(() => host.CurrentPage.Descendants().OfType<UserContactListView>().Single().BindingContext as UserContactListViewModel);
             // Only mobile numbers are kept: Carlos Ruiz's first number is a landline.
             Assert.Equal(new[] { "Laura Gómez +573101234567", "Carlos Ruiz +573209876543" },
                 host.Run(() => contacts.UserContactsSource.Select(c => c.Name + " " + c.Phone).ToArray()));
 
-            host.Run(() => contacts.AddNewCommand.Execute(null));
-            host.WaitForIdle();
-            Assert.IsType<UserContactView>(host.CurrentPage);
-            var save = host.Find<Button>(T("strSave"));
-            Type(host.Find<Entry>("TxtName"), "Ana Díaz");
-            Leave(host.Find<Entry>("TxtName"));
-            Assert.False(host.Run(() => save.IsEnabled));
-            Type(host.Find<Entry>("TxtPhone"), "991234567");
-            Leave(host.Find<Entry>("TxtPhone"));
-            Assert.True(host.Run(() => save.IsEnabled));
-            host.Run(() => Page<UserContactViewModel>().ShowPopupCommand.Execute(null));
-            host.WaitForIdle();
-            var countries = Assert.IsType<ChooseCountryPopup>(TopPopup());
-            Type(host.Run(() => countries.Descendants().OfType<SearchBar>().Single()), "Ecuador");
-            host.Run(() => countries.Descendants().OfType<ListView>().Single().NotifyRowTapped(0, null));
-            host.WaitForIdle();
-            Assert.Null(TopPopup());
-            Assert.Equal("+593", host.Run(() => host.CurrentPage.Descendants().OfType<Label>().Select(l => l.Text).First(t => t != null && t.StartsWith("+"))));
-            host.Run(() => save.Command.Execute(null));
-            host.WaitForIdle();
-
-            Assert.IsType<SafetyRouteShortConfigurationView>(host.CurrentPage);
-            lock (Store)
+            // A user with no contact adds one from the vehicle's detail, edits it there, and can
+            // then start a route.
+            try
             {
-                var saved = Store.Items("contacts").Single(c => Store.Str(c, "ContactName") == "Ana Díaz");
-                Assert.EndsWith("593991234567", Store.Str(saved, "Phone").Replace(" ", string.Empty));
-                Store.Data["contacts"].AsArray().Remove(saved);
+                OpenDetail("PQR345", "quito", "Quito2024");
+                Assert.Contains(T("strSafetyRouteContactMsg"), Labels());
+                Tap((View)host.Find<Label>(T("strAddContact")).Parent);
+                Assert.IsType<UserContactView>(host.CurrentPage);
+                var save = host.Find<Button>(T("strSave"));
+                Type(host.Find<Entry>("TxtName"), "Ana Díaz");
+                Leave(host.Find<Entry>("TxtName"));
+                Assert.False(host.Run(() => save.IsEnabled));
+                Type(host.Find<Entry>("TxtPhone"), "991234567");
+                Leave(host.Find<Entry>("TxtPhone"));
+                Assert.True(host.Run(() => save.IsEnabled));
+                Tap((View)host.Find<Label>("+57").Parent);
+                var countries = Assert.IsType<ChooseCountryPopup>(TopPopup());
+                Type(host.Run(() => countries.Descendants().OfType<SearchBar>().Single()), "Ecuador");
+                host.Run(() => countries.Descendants().OfType<ListView>().Single().NotifyRowTapped(0, null));
+                host.WaitForIdle();
+                Assert.Null(TopPopup());
+                Assert.Equal("+593", host.Run(() => host.CurrentPage.Descendants().OfType<Label>().Select(l => l.Text).First(t => t != null && t.StartsWith("+"))));
+                host.Run(() => save.Command.Execute(null));
+                host.WaitForIdle();
+                Assert.IsType<VehicleDetailView>(host.CurrentPage);
+
+                OpenDetail("PQR345", "quito", "Quito2024");
+                Assert.Contains("Ana Díaz", Labels());
+                Tap(host.Run(() => (View)host.CurrentPage.Descendants().OfType<Image>().Single(i => i.AutomationId == "ImgEditContact").Parent));
+                Assert.IsType<UserContactView>(host.CurrentPage);
+                Assert.Equal("991234567", host.Run(() => host.Find<Entry>("TxtPhone").Text));
+                Type(host.Find<Entry>("TxtName"), "Ana María Díaz");
+                Leave(host.Find<Entry>("TxtName"));
+                host.Run(() => host.Find<Button>(T("strSave")).Command.Execute(null));
+                host.WaitForIdle();
+                Assert.IsType<VehicleDetailView>(host.CurrentPage);
+
+                Tap(Badge("btnUnFocusedModoSeguro"));
+                SearchDestination("Mitad del Mundo");
+                host.Run(() => ActivateButton().Command.Execute(null));
+                host.WaitForIdle();
+                var sent = ActiveRoutes("PQR345").Single()["EmergencyContacts"].AsArray().Single();
+                Assert.Equal(("Ana María Díaz", "+593991234567"), (Store.Str(sent, "Name"), Store.Str(sent, "Telephone")));
+                lock (Store)
+                    Assert.Equal("+593 991234567", Store.Str(Store.Items("contacts").Single(c => Store.Num(c, "CustomerId") == 2001), "Phone"));
+            }
+            finally
+            {
+                EndRoutes("PQR345");
+                ForgetOnboarding("quito");
+                lock (Store)
+                {
+                    foreach (var contact in Store.Items("contacts").Where(c => Store.Num(c, "CustomerId") == 2001).ToList())
+                        Store.Data["contacts"].AsArray().Remove(contact);
+                }
             }
         }
 
@@ -433,7 +458,10 @@ namespace Alteza.Mobile.Tests.Jobs
                 if (view is CustomBadge badge)
                     badge.Command.Execute(null);
                 else
-                    view.GestureRecognizers.OfType<TapGestureRecognizer>().First().Command.Execute(null);
+                {
+                    var tap = view.GestureRecognizers.OfType<TapGestureRecognizer>().First();
+                    tap.Command.Execute(tap.CommandParameter);
+                }
             });
             host.WaitForIdle();
         }
@@ -508,6 +536,15 @@ namespace Alteza.Mobile.Tests.Jobs
                 route["ServiceCode"] = serviceCode;
                 route["Status"] = "Active";
                 Store.Data["safetyRoutes"].AsArray().Add(route);
+            }
+        }
+
+        void ForgetOnboarding(string user)
+        {
+            lock (Store)
+            {
+                foreach (var key in Store.Onboarding.Keys.Where(k => k.StartsWith(user + "|")).ToList())
+                    Store.Onboarding.Remove(key);
             }
         }
 

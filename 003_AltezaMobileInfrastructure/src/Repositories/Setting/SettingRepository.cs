@@ -32,8 +32,7 @@ namespace Alteza.Mobile.Infrastructure.Repositories.Setting
                 {
                     new SettingModel
                     {
-                        // Order leaves gaps (3, 6) so country items can slot in; the contract
-                        // entry uses Order 6.
+                        // Order leaves a gap (6) so the country's contract entry can slot in.
                         Id = 1,
                         Icon = "configurations",
                         IconAction = "arrow_right",
@@ -47,6 +46,14 @@ namespace Alteza.Mobile.Infrastructure.Repositories.Setting
                         IconAction = "arrow_right",
                         Order = 2,
                         Text = "strNotificationConfiguration",
+                    },
+                    new SettingModel
+                    {
+                        Id = 7,
+                        Icon = "contacts",
+                        IconAction = "arrow_right",
+                        Order = 3,
+                        Text = "strUserContacts",
                     },
                     new SettingModel
                     {
