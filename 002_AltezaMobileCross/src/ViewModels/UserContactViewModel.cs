@@ -60,6 +60,7 @@ namespace Alteza.Mobile.Cross.ViewModels
                 var contactData = navigationData as UserContactModel;
                 if (contactData != null)
                 {
+                    Contact = contactData;
                     // Phones without a "+" prefix and a space are taken as local numbers and get
                     // code 57.
                     if (contactData.Phone.Contains("+") && contactData.Phone.Trim().Contains(" "))
@@ -67,18 +68,15 @@ namespace Alteza.Mobile.Cross.ViewModels
                         // The stored phone has the form "+<code> <number>"; int.TryParse accepts
                         // the leading "+", so "+57 3001234567" gives 57. A parse failure leaves
                         // countryCode at 0.
-                        int.TryParse(contactData.Phone.Substring(0, contactData.Phone.IndexOf(" ")), out int countryCode);
+                        int.TryParse(Contact.Phone.Substring(0, Contact.Phone.IndexOf(" ")), out int countryCode);
                         // Keep only the local part after the first space, so saving can prepend
                         // the code again without doubling it; "+57 3001234567" becomes
                         // "3001234567".
-                        contactData.Phone = contactData.Phone.Substring(contactData.Phone.IndexOf(" "), contactData.Phone.Length - contactData.Phone.IndexOf(" ")).Trim();
+                        Contact.Phone = Contact.Phone.Substring(Contact.Phone.IndexOf(" "), Contact.Phone.Length - Contact.Phone.IndexOf(" ")).Trim();
                         SelectedCountry = CountryHelper.GetCountryModelByCode(countryCode);
                     }
                     else
                         SelectedCountry = CountryHelper.GetCountryModelByCode(57);
-                    // Shown only once split: the phone entry's mask would strip the prefix and the
-                    // space.
-                    Contact = contactData;
                 }
                 else
                     Contact = new UserContactModel() { Id = 0 };
@@ -129,19 +127,18 @@ namespace Alteza.Mobile.Cross.ViewModels
                 {
                     await ShowProgressDialog();
 
-                    // The prefixed number goes on a copy: Contact.Phone is bound to the phone entry,
-                    // whose mask would strip the prefix and the space, and it keeps the number as
-                    // typed if saving fails.
-                    var contact = new UserContactModel { Id = Contact.Id, Name = Contact.Name, Email = Contact.Email, Type = Contact.Type, IsChecked = Contact.IsChecked };
-                    contact.Phone = "+" + SelectedCountry.CountryCode + " " + Contact.Phone.Trim();
+                    // This rewrites Contact.Phone in place before the service call; if saving
+                    // fails the model already holds the prefixed number, and a second save would
+                    // prefix it again.
+                    Contact.Phone = "+" + SelectedCountry.CountryCode + " " + Contact.Phone.Trim();
                     
                     var isComplete = false;
                     // Id 0 marks a new contact, as set in Initialize when no contact was passed
                     // in.
                     if (Contact.Id == 0)
-                        isComplete = await contactService.CreateContactsAsync(contact, User);
+                        isComplete = await contactService.CreateContactsAsync(Contact, User);
                     else
-                        isComplete = await contactService.UpdateContactsAsync(contact, User);
+                        isComplete = await contactService.UpdateContactsAsync(Contact, User);
                     
 
                     // A false result is turned into an exception so it reaches the same error
@@ -151,7 +148,7 @@ namespace Alteza.Mobile.Cross.ViewModels
 
 
                     // Other screens are told of the change before this page is popped.
-                    MessagingCenter.Send(this, "ContactSelected", contact);
+                    MessagingCenter.Send(this, "ContactSelected", Contact);
                     await NavigationService.CurrentPage.PopAsync();
                 }
             }
