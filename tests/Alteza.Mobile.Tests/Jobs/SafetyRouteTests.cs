@@ -52,7 +52,7 @@ namespace Alteza.Mobile.Tests.Jobs
                 // The contact tip gives the country's national line.
                 Tap(host.Run(() => host.CurrentPage.Descendants().OfType<Image>().Single(i => i.Source is FileImageSource f && f.File == "info_24dp")));
                 Assert.IsType<SafetyRouteContactInfoView>(host.CurrentPage);
-                Assert.Contains("+5716012345", host.Run(() => host.CurrentPage.Descendants().OfType<Label>().Where(l => l.FormattedText != null).SelectMany(l => l.FormattedText.Spans).Select(s => s.Text).ToList()));
+                Assert.Contains("+5716012345", Spans());
                 Tap(host.Run(() => host.CurrentPage.Descendants().OfType<Grid>().First(g => g.GestureRecognizers.Count > 0)));
                 Assert.IsType<SafetyRouteShortConfigurationView>(host.CurrentPage);
 
@@ -225,7 +225,7 @@ namespace Alteza.Mobile.Tests.Jobs
 
                 var labels = Labels();
                 Assert.Contains("0 h 25 min", labels);
-                Assert.Contains("11 km", host.Run(() => host.CurrentPage.Descendants().OfType<Label>().Where(l => l.FormattedText != null).SelectMany(l => l.FormattedText.Spans).Select(s => s.Text).ToList()));
+                Assert.Contains("11 km", Spans());
             }
             finally
             {
@@ -445,6 +445,10 @@ namespace Alteza.Mobile.Tests.Jobs
 
         System.Collections.Generic.List<string> Labels() =>
             host.Run(() => host.CurrentPage.Descendants().OfType<Label>().Where(Shown).Select(l => l.Text).ToList());
+
+        /// <summary>The texts of the formatted labels' spans on the current page.</summary>
+        System.Collections.Generic.List<string> Spans() =>
+            host.Run(() => host.CurrentPage.Descendants().OfType<Label>().Where(l => l.FormattedText != null).SelectMany(l => l.FormattedText.Spans).Select(s => s.Text).ToList());
 
         static bool Shown(Element element)
         {

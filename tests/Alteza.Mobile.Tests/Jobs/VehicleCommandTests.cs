@@ -124,13 +124,16 @@ namespace Alteza.Mobile.Tests.Jobs
         }
 
         /// <summary>The items of the list of that type the user sees.</summary>
-        List<T> Rows<T>() => host.Run(() => host.CurrentPage.Descendants().OfType<ListView>().First(l => l.ItemsSource is IEnumerable<T> && Shown(l)).ItemsSource.Cast<T>().ToList());
+        /// <summary>The list of the items shown on the current page.</summary>
+        ListView ShownList<T>() => host.Run(() => host.CurrentPage.Descendants().OfType<ListView>().First(l => l.ItemsSource is IEnumerable<T> && Shown(l)));
+
+        List<T> Rows<T>() => host.Run(() => ShownList<T>().ItemsSource.Cast<T>().ToList());
 
         /// <summary>A user taps the row (or its first tappable part) of a list shown on the current
         /// page: the row of the item, or the row that shows the text.</summary>
         void TapCell<T>(Func<T, bool> item, bool row = false, string text = null)
         {
-            var list = host.Run(() => host.CurrentPage.Descendants().OfType<ListView>().First(l => l.ItemsSource is IEnumerable<T> && Shown(l)));
+            var list = ShownList<T>();
             var index = host.Run(() =>
             {
                 var cells = list.TemplatedItems;
@@ -422,7 +425,7 @@ namespace Alteza.Mobile.Tests.Jobs
             Assert.Equal(4, segments.Count);
             Assert.Equal("Avenida Boyacá # 12-40", segments[1].EndAddress);
             // The report comes in the user's zone: each segment starts at the data's time.
-            var cells = host.Run(() => host.CurrentPage.Descendants().OfType<ListView>().First(l => l.ItemsSource is IEnumerable<VehicleRouteEventModel>).TemplatedItems
+            var cells = host.Run(() => ShownList<VehicleRouteEventModel>().TemplatedItems
                 .Select(c => ((ViewCell)c).View.Descendants().OfType<Label>().Select(l => l.Text).ToList()).ToList());
             Assert.Contains(host.Run(() => DateTime.Today.ToString("dd/MM/yyyy h:mm tt")), cells[0]);
             Assert.Contains(host.Run(() => DateTime.Today.Add(new TimeSpan(6, 10, 0)).ToString("dd/MM/yyyy h:mm tt")), cells[1]);
