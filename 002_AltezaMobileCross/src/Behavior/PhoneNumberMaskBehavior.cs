@@ -4,9 +4,8 @@ using Xamarin.Forms;
 namespace Alteza.Mobile.Cross.Behavior
 {
     /// <summary>
-    /// Keeps only the digits of a phone number and shows a ten-digit number as (XXX) XXX-XXXX. A
-    /// number with its country code ("+593 991234567", as the contact form holds a saved number)
-    /// stays as it is.
+    /// Keeps only the digits of a phone number. A number with its country code ("+593 991234567",
+    /// as the contact form holds a saved number) stays as it is.
     /// </summary>
     public class PhoneNumberMaskBehavior : EntryTextBehavior
     {
@@ -18,12 +17,9 @@ namespace Alteza.Mobile.Cross.Behavior
             }
 
             var digits = new string(e.NewTextValue.Where(char.IsDigit).ToArray());
-            var masked = digits.Length == 10
-                ? $"({digits.Substring(0, 3)}) {digits.Substring(3, 3)}-{digits.Substring(6)}"
-                : digits;
-            if (masked != e.NewTextValue)
+            if (digits != e.NewTextValue)
             {
-                ((Entry)sender).Text = masked;
+                ((Entry)sender).Text = digits;
             }
         }
     }

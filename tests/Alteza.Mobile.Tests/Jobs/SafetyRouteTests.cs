@@ -275,18 +275,30 @@ namespace Alteza.Mobile.Tests.Jobs
         [Fact]
         public void EmergencyContactsComeFromTheServerAndANewContactIsSaved()
         {
-            OpenDetail("GHI789");
-            Assert.Contains("Laura Gómez", Labels());
-            Tap(Badge("btnUnFocusedModoSeguro"));
-            var contacts = host.Run(() => host.CurrentPage.Descendants().OfType<UserContactListView>().Single().BindingContext as UserContactListViewModel);
-            // Only mobile numbers are kept: Carlos Ruiz's first number is a landline.
-            Assert.Equal(new[] { "Laura Gómez +573101234567", "Carlos Ruiz +573209876543" },
-                host.Run(() => contacts.UserContactsSource.Select(c => c.Name + " " + c.Phone).ToArray()));
-
-            // A user with no contact adds one from the vehicle's detail, edits it there, and can
-            // then start a route.
             try
             {
+                OpenDetail("GHI789");
+                Assert.Contains("Laura Gómez", Labels());
+                // A ten-digit mobile number is saved whole, and the saved contact is listed.
+                Tap(host.Run(() => (View)host.CurrentPage.Descendants().OfType<Image>().Single(i => i.AutomationId == "ImgAddNewCotact" && Shown(i))));
+                Type(host.Find<Entry>("TxtName"), "Ana Torres");
+                Leave(host.Find<Entry>("TxtName"));
+                Type(host.Find<Entry>("TxtPhone"), "3151234567");
+                Leave(host.Find<Entry>("TxtPhone"));
+                host.Run(() => host.Find<Button>(T("strSave")).Command.Execute(null));
+                host.WaitForIdle();
+                lock (Store)
+                    Assert.Equal("+57 3151234567", Store.Str(Store.Items("contacts").Single(c => Store.Str(c, "ContactName") == "Ana Torres"), "Phone"));
+
+                OpenDetail("GHI789");
+                Tap(Badge("btnUnFocusedModoSeguro"));
+                var contacts = host.Run(() => host.CurrentPage.Descendants().OfType<UserContactListView>().Single().BindingContext as UserContactListViewModel);
+                // Only mobile numbers are kept: Carlos Ruiz's first number is a landline.
+                Assert.Equal(new[] { "Laura Gómez +573101234567", "Carlos Ruiz +573209876543", "Ana Torres +573151234567" },
+                    host.Run(() => contacts.UserContactsSource.Select(c => c.Name + " " + c.Phone).ToArray()));
+
+                // A user with no contact adds one from the vehicle's detail, edits it there, and can
+                // then start a route.
                 OpenDetail("PQR345", "quito", "Quito2024");
                 Assert.Contains(T("strSafetyRouteContactMsg"), Labels());
                 Tap((View)host.Find<Label>(T("strAddContact")).Parent);
@@ -335,7 +347,7 @@ namespace Alteza.Mobile.Tests.Jobs
                 ForgetOnboarding("quito");
                 lock (Store)
                 {
-                    foreach (var contact in Store.Items("contacts").Where(c => Store.Num(c, "CustomerId") == 2001).ToList())
+                    foreach (var contact in Store.Items("contacts").Where(c => Store.Num(c, "CustomerId") == 2001 || Store.Str(c, "ContactName") == "Ana Torres").ToList())
                         Store.Data["contacts"].AsArray().Remove(contact);
                 }
             }
