@@ -123,10 +123,10 @@ namespace Alteza.Mobile.Tests.Jobs
             Settle();
         }
 
-        /// <summary>The items of the list of that type the user sees.</summary>
         /// <summary>The list of the items shown on the current page.</summary>
         ListView ShownList<T>() => host.Run(() => host.CurrentPage.Descendants().OfType<ListView>().First(l => l.ItemsSource is IEnumerable<T> && Shown(l)));
 
+        /// <summary>The items of the list of that type the user sees.</summary>
         List<T> Rows<T>() => host.Run(() => ShownList<T>().ItemsSource.Cast<T>().ToList());
 
         /// <summary>A user taps the row (or its first tappable part) of a list shown on the current
