@@ -72,6 +72,7 @@ namespace Alteza.Mobile.Droid.Controls
                 SetTextColor();
                 // Padding is in raw pixels, not density-independent units.
                 NativeView.SetPadding(30, 30, 30, 30);
+                SetText();
                 // Subscribed only on first attach, so every keystroke writes Element.Text once.
                 NativeView.EditText.TextChanged += EditText_TextChanged;
             }
@@ -100,6 +101,12 @@ namespace Alteza.Mobile.Droid.Controls
             if (e.PropertyName == Xamarin.Forms.Entry.PlaceholderProperty.PropertyName)
             {
                 SetHintText();
+            }
+
+            if (e.PropertyName == Xamarin.Forms.Entry.TextProperty.PropertyName
+                && NativeView.EditText.Text != Element.Text)
+            {
+                SetText();
             }
 
             if (e.PropertyName == Xamarin.Forms.Entry.FontSizeProperty.PropertyName)
