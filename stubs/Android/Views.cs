@@ -146,6 +146,21 @@ namespace Android.Views
         public float GetY() => y;
     }
 
+    /// <summary>
+    /// Touch constants. The stand-in's screen has no density, so the touch slop is Android's 8 dp
+    /// taken as pixels.
+    /// </summary>
+    public sealed class ViewConfiguration : Java.Lang.Object
+    {
+        private ViewConfiguration()
+        {
+        }
+
+        public int ScaledTouchSlop => 8;
+
+        public static ViewConfiguration Get(Context context) => new ViewConfiguration();
+    }
+
     public class LayoutInflater : Java.Lang.Object
     {
         private static readonly XNamespace android = "http://schemas.android.com/apk/res/android";

@@ -46,7 +46,12 @@ namespace Alteza.Mobile.Droid.Controls
                 float absValX = System.Math.Abs(valueX), absValY = System.Math.Abs(valueY);
 
                 // Equal movement on both axes goes to the vertical branch.
-                if (absValX > absValY)
+                int touchSlop = ViewConfiguration.Get(Context).ScaledTouchSlop;
+                if (absValX <= touchSlop && absValY <= touchSlop)
+                {
+                    SwipeableImage.RaiseTouch();
+                }
+                else if (absValX > absValY)
                 {
                     if (X1 > X2)
                     {
