@@ -32,10 +32,10 @@ namespace Alteza.Mobile.Droid
 
         public override async void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)
         {
-            // While the helper reports false, the same permissions are requested again with code
-            // 1, so this callback repeats until it reports true.
+            // While the helper reports false and the system may still show the dialog, the same
+            // permissions are requested again with code 1.
             var permit = await PermissionHelper.ConfiguratePermissions();
-            if (!permit)
+            if (!permit && Array.Exists(permissions, p => ActivityCompat.ShouldShowRequestPermissionRationale(this, p)))
             {
                 ActivityCompat.RequestPermissions(this, permissions, 1);
             }

@@ -139,16 +139,42 @@ namespace AndroidX.Core.App
 {
     public static class ActivityCompat
     {
-        /// <summary>The system asks the user; the answer comes back in OnRequestPermissionsResult.</summary>
+        private static readonly HashSet<string> denied = new HashSet<string>();
+        private static readonly HashSet<string> neverAsked = new HashSet<string>();
+
+        /// <summary>
+        /// The system asks the user; the answer comes back in OnRequestPermissionsResult. Once the
+        /// user has chosen not to be asked again, the request is refused at once with no dialog.
+        /// </summary>
         public static void RequestPermissions(Activity activity, string[] permissions, int requestCode)
         {
+            var refused = permissions.Select(p => Permission.Denied).ToArray();
+            if (permissions.All(neverAsked.Contains))
+            {
+                activity.RunOnUiThread(() => activity.OnRequestPermissionsResult(requestCode, permissions, refused));
+                return;
+            }
+
             var dialog = new AlertDialog(activity);
             dialog.SetTitle("Permission");
             dialog.SetMessage(string.Join(", ", permissions));
             dialog.AddButton("Allow", () => activity.OnRequestPermissionsResult(requestCode, permissions, permissions.Select(p => Permission.Granted).ToArray()));
-            dialog.AddButton("Deny", () => activity.OnRequestPermissionsResult(requestCode, permissions, permissions.Select(p => Permission.Denied).ToArray()));
+            dialog.AddButton("Deny", () =>
+            {
+                denied.UnionWith(permissions);
+                activity.OnRequestPermissionsResult(requestCode, permissions, refused);
+            });
+            dialog.AddButton("Don't ask again", () =>
+            {
+                neverAsked.UnionWith(permissions);
+                activity.OnRequestPermissionsResult(requestCode, permissions, refused);
+            });
             dialog.Show();
         }
+
+        /// <summary>True once the user has refused the permission and may still be asked.</summary>
+        public static bool ShouldShowRequestPermissionRationale(Activity activity, string permission)
+            => denied.Contains(permission) && !neverAsked.Contains(permission);
     }
 }
 
