@@ -55,7 +55,12 @@ namespace Alteza.Mobile.Cross.Command
         /// <param name="parameter">Data used by the command. If the command does not require data to be passed, this object can be set to null.</param>
         public void Execute(object parameter)
         {
-            // The parameter is ignored.
+            // The parameter is ignored unless the command wraps an event action.
+            if (select != null)
+            {
+                select(parameter as EventModel);
+                return;
+            }
             execute();
         }
 
