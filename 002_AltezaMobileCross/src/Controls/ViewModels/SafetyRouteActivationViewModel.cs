@@ -290,13 +290,21 @@ namespace Alteza.Mobile.Cross.Controls.ViewModels
 
             if (UserHasService)
             {
-                // Blocks until the onboarding lookup finishes, so BadgeColor is set before the
-                // constructor returns.
-                BadgeColor = GetBadge().Result;
+                // Not awaited: BadgeColor is set once the onboarding lookup finishes, which may be
+                // after the constructor returns.
+                LoadBadge().ConfigureAwait(false);
                 // Not awaited: ShowOnboarding is set only after the lookup completes, which may be
                 // after the constructor returns.
                 GetOnBoarding().ConfigureAwait(false);
             }
+        }
+
+        /// <summary>
+        /// Sets BadgeColor from the onboarding lookup.
+        /// </summary>
+        private async Task LoadBadge()
+        {
+            BadgeColor = await GetBadge();
         }
 
         /// <summary>
