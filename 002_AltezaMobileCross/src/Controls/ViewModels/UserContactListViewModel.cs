@@ -73,8 +73,8 @@ namespace Alteza.Mobile.Cross.Controls.ViewModels
         public UserContactListViewModel(IUserContactService userContactService)
         {
             this.userContactService = userContactService;
-            // GetContacts blocks and returns a completed task, so the contacts are loaded before
-            // the constructor returns.
+            // GetContacts awaits the service when the cache is empty, so the contacts may not be
+            // loaded before the constructor returns.
             LoadContactsCmd().ConfigureAwait(false);
         }
         #endregion
@@ -214,11 +214,11 @@ namespace Alteza.Mobile.Cross.Controls.ViewModels
         /// <summary>
         /// Checks in the shared data if there are already emergency contacts if it loads and if they are null executes the UserContactService service. GetEmergencyContactsAsync(User);
         /// </summary>
-        private Task GetContacts()
+        private async Task GetContacts()
         {
-            // Uses the cache when it has entries. Otherwise it blocks on the service and keeps the
+            // Uses the cache when it has entries. Otherwise it awaits the service and keeps the
             // first five, so eight stored contacts give five.
-            UserContactsSource = SharedData.EmergencyContacts == null || SharedData.EmergencyContacts.Count <= 0 ? (userContactService.GetEmergencyContactsAsync(User).GetAwaiter().GetResult()).Take(5).ToList() : SharedData.EmergencyContacts;
+            UserContactsSource = SharedData.EmergencyContacts == null || SharedData.EmergencyContacts.Count <= 0 ? (await userContactService.GetEmergencyContactsAsync(User)).Take(5).ToList() : SharedData.EmergencyContacts;
 
             // The cache is written when it is null or empty (as sign-out leaves it), so later
             // loads keep the contacts checked here.
@@ -232,8 +232,6 @@ namespace Alteza.Mobile.Cross.Controls.ViewModels
             // After every load, subscribers to "ContactSelected" receive a new contact with
             // default fields.
             MessagingCenter.Send(this, "ContactSelected", new UserContactModel());
-
-            return Task.CompletedTask;
         }
 
 
