@@ -17,8 +17,12 @@ namespace Alteza.Mobile.Cross.Converters
             string valueShow = string.Empty;
             PreferencesModel preferences = SharedData.Preferences;
 
-            // Reads preferences before the null check below, so null preferences throw here for
-            // every input type.
+            // Preferences not yet loaded show as empty for every input type.
+            if (preferences == null)
+            {
+                return valueShow;
+            }
+
             int hoursDifference = preferences.TimeZone.HoursDifference;
             if (value is DateTimeOffset)
             {
