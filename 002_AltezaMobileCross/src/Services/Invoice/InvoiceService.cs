@@ -24,14 +24,14 @@ namespace Alteza.Mobile.Cross.Services.Invoice
         #region PublicMethobds
 
         /// <summary>
-        /// A cached value is returned for every user and country until it expires. Users who are
+        /// A cached value is returned to admin users in country 1 until it expires. Users who are
         /// not admin, or not in country 1, get null when nothing is cached.
         /// </summary>
         public async Task<StateAccountModel> GetBadgeInvoices(int countryId, SecurityModel security)
         {
             StateAccountModel stateAccountModel = null;
 
-            if (cacheService.Exists(INVOICES))
+            if (security.Roles.Contains("admin") && countryId == 1 && cacheService.Exists(INVOICES))
             {
                 stateAccountModel = cacheService.Get<StateAccountModel>(INVOICES);
             }
