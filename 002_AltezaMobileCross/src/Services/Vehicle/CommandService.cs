@@ -53,7 +53,7 @@ namespace Alteza.Mobile.Cross.Services.Vehicle
 
             // The roles are joined with commas into one string, so the feature lookup gets every
             // role at once.
-            var featureProducts = await featureService.GetFeaturesProducts(countryId, ProductEcosystem.Sat24, string.Join(",", security.Roles));
+            var featureProducts = await featureService.GetFeaturesProducts(countryId, ProductEcosystem.Sat24, security.Roles == null ? string.Empty : string.Join(",", security.Roles));
 
             if (featureProducts != null && featureProducts.Features.Any())
             {
