@@ -101,15 +101,14 @@ namespace Alteza.Mobile.Cross.Services.Vehicle
                     // The "all groups" entry is always at index 0. Its Name is a translation key,
                     // not a display text.
                     groups.Insert(0, new GroupModel() { IsChecked = true, Name = "strAllGroups", SelectAll = true });
+                    cacheService.AddItem(GROUPS, groups, TimeSpan.FromMinutes(30));
                 }
 
-                // A null result is cached as well, and then the ObservableCollection constructor
-                // below throws on null, both now and on cache hits for 30 minutes.
-                cacheService.AddItem(GROUPS, groups, TimeSpan.FromMinutes(30));
+                // A null result is not cached, and an empty collection is returned for it.
             }
 
 
-            return new ObservableCollection<GroupModel>(groups);
+            return new ObservableCollection<GroupModel>(groups ?? new List<GroupModel>());
         }
 
         public async Task<EventModel> GetLastEvent(SecurityModel security, string serviceCode)
@@ -223,11 +222,14 @@ namespace Alteza.Mobile.Cross.Services.Vehicle
             else
             {
                 states = await locationRepository.GetVehicleStates();
-                // Whatever the repository returns, including null, is cached for a day.
-                cacheService.AddItem(STATES, states, TimeSpan.FromDays(1));
+                // Whatever the repository returns, except null, is cached for a day.
+                if (states != null)
+                {
+                    cacheService.AddItem(STATES, states, TimeSpan.FromDays(1));
+                }
             }
 
-            return new ObservableCollection<StateModel>(states);
+            return new ObservableCollection<StateModel>(states ?? new List<StateModel>());
         }
 
         /// <summary>
