@@ -41,6 +41,7 @@ namespace Alteza.Mobile.Cross.Services.Vehicle
         private ObservableCollection<EventModel> vehicles;
         private readonly ISafetyRouteService safetyRouteService;
         private string viewName;
+        private bool isRealTimeChecking;
         #endregion
 
         #region [Events]
@@ -280,6 +281,14 @@ namespace Alteza.Mobile.Cross.Services.Vehicle
                 {
                     case SourceAction.Safety:
                         {
+                            if (command != null)
+                            {
+                                if (command.CancellationTokenSource != null && !command.CancellationTokenSource.IsCancellationRequested)
+                                {
+                                    command.CancellationTokenSource.Cancel();
+                                }
+                                CommandReceived.Remove(command);
+                            }
                             OnEventUpdate?.Invoke(sender, ev);
                             break;
                         }
@@ -552,8 +561,13 @@ namespace Alteza.Mobile.Cross.Services.Vehicle
 
         private void CheckRealTime()
         {
+            if (isRealTimeChecking)
+            {
+                return;
+            }
+            isRealTimeChecking = true;
             // Checks every 60 seconds; returning false stops the timer, so it repeats only while
-            // disconnected and tries to re-register when the user's real-time preference is on.
+            // the user's real-time preference is on and tries to re-register when disconnected.
             Device.StartTimer(new TimeSpan(0, 0, 60), () =>
             {
                 if (User != null && User.Preferences != null && User.Preferences.IsRealTime)
@@ -565,8 +579,10 @@ namespace Alteza.Mobile.Cross.Services.Vehicle
                             await RealTimeManager(User.Preferences.IsRealTime);
                         }
                     });
+                    return true;
                 }
-                return !IsRealTimeConnected;
+                isRealTimeChecking = false;
+                return false;
             });
         }
 
