@@ -276,16 +276,16 @@ namespace Alteza.Mobile.Cross.ViewModels
                             while (retry < retries)
                             {
                                 await Task.Delay(TimeSpan.FromSeconds(1));
-                                // .Result blocks the calling thread until the fetch completes, and
-                                // a failure surfaces here as an AggregateException.
-                                var result = alarmService.GetAlarmById(AlarmDetailV2.Detail.First.AlarmId).Result;
+                                // The fetch is awaited without blocking the calling thread, and
+                                // a failure surfaces here as the original exception.
+                                var result = await alarmService.GetAlarmById(AlarmDetailV2.Detail.First.AlarmId);
                                 if (result != null)
                                 {
-                                    if (!String.IsNullOrEmpty(result.detailStatus.userName))
+                                    if (!String.IsNullOrEmpty(result.DetailStatus.UserName))
                                     {
                                         AlarmDetailV2 = result;
 
-                                        ToastService.LongAlert($"{TranslateService.Get("strMessageAttended")} {result.detailStatus.userName}");
+                                        ToastService.LongAlert($"{TranslateService.Get("strMessageAttended")} {result.DetailStatus.UserName}");
 
                                         IsVisibleButton = false;
                                         // Setting retry to the limit ends the loop after the first
