@@ -647,12 +647,13 @@ namespace Alteza.Mobile.Cross.ViewModels
                     }
                 }
 
-                // Not in a finally: if an exception is thrown, IsBusy stays true and later taps
-                // are ignored.
+                // Not in a finally: the catch below also resets IsBusy, so an exception does not
+                // leave later taps ignored.
                 this.IsBusy = false;
             }
             catch (Exception ex)
             {
+                this.IsBusy = false;
                 this.SendException(ex);
                 this.HasAlarm = false;
                 this.Error = true;
