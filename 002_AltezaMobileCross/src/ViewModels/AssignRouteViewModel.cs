@@ -189,38 +189,42 @@ namespace Alteza.Mobile.Cross.ViewModels
                     {
                         await ShowProgressDialog("strMessageAssigningRoute");
 
-                        this.TrafficControl.AssignedRoute = await trafficControlService.AssignRouteToVehicleSelected(this.TrafficControl);
-
-                        AnalyticsSendEvent(Trace.Success, "AssignRoute");
-
-                        // StatusCode "Created" counts as success and "Conflict" as a route already
-                        // assigned; any other code or a null result only shows a failure toast and
-                        // keeps the page open.
-                        if (this.TrafficControl.AssignedRoute != null && this.TrafficControl.AssignedRoute.StatusCode == "Created")
+                        try
                         {
-                            this.TrafficControl.StateRoute = "ASSIGNING";
-                            // The vehicle is marked ASSIGNING locally so the vehicle list shows
-                            // the state without waiting for a reload.
-                            this.TrafficControl.Vehicle.TrafficRoute = new TrafficRouteModel
+                            this.TrafficControl.AssignedRoute = await trafficControlService.AssignRouteToVehicleSelected(this.TrafficControl);
+
+                            AnalyticsSendEvent(Trace.Success, "AssignRoute");
+
+                            // StatusCode "Created" counts as success and "Conflict" as a route already
+                            // assigned; any other code or a null result only shows a failure toast and
+                            // keeps the page open.
+                            if (this.TrafficControl.AssignedRoute != null && this.TrafficControl.AssignedRoute.StatusCode == "Created")
                             {
-                                StateRoute = "ASSIGNING"
-                            };
-                            ToastService.ShortAlert(string.Format(TranslateService.Get("strRouteAssign"), this.TrafficControl.Vehicle.ServiceCode));
-                            await NavigationService.GoToBackHome(LoadPage.OnAppering, typeof(VehicleViewModel));
+                                this.TrafficControl.StateRoute = "ASSIGNING";
+                                // The vehicle is marked ASSIGNING locally so the vehicle list shows
+                                // the state without waiting for a reload.
+                                this.TrafficControl.Vehicle.TrafficRoute = new TrafficRouteModel
+                                {
+                                    StateRoute = "ASSIGNING"
+                                };
+                                ToastService.ShortAlert(string.Format(TranslateService.Get("strRouteAssign"), this.TrafficControl.Vehicle.ServiceCode));
+                                await NavigationService.GoToBackHome(LoadPage.OnAppering, typeof(VehicleViewModel));
+                            }
+                            else if (this.TrafficControl.AssignedRoute != null && this.TrafficControl.AssignedRoute.StatusCode == "Conflict")
+                            {
+                                DialogService.ShowDialog(TranslateService.Get("strStateRouteAssigned"), "");
+                                await NavigationService.GoBack();
+                            }
+                            else
+                            {
+                                ToastService.LongAlert(TranslateService.Get("strFailedAssignRoute"));
+                            }
                         }
-                        else if (this.TrafficControl.AssignedRoute != null && this.TrafficControl.AssignedRoute.StatusCode == "Conflict")
+                        finally
                         {
-                            DialogService.ShowDialog(TranslateService.Get("strStateRouteAssigned"), "");
-                            await NavigationService.GoBack();
+                            // Hidden on every path, including when the service call throws.
+                            HideProgressDialog();
                         }
-                        else
-                        {
-                            ToastService.LongAlert(TranslateService.Get("strFailedAssignRoute"));
-                        }
-
-                        // Hidden only on the non-throwing path; if the service call throws, the
-                        // dialog stays shown.
-                        HideProgressDialog();
                     }
                     else
                     {
