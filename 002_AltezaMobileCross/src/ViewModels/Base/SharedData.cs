@@ -136,9 +136,9 @@ namespace Alteza.Mobile.Cross.ViewModels.Base
         {
             // Only user, menu and access details are stored; vehicles, contacts and alert rules
             // live only in memory.
-            await AppProperties.Replace(KEY_USER, user);
+            await AppProperties.Replace(KEY_USER, User);
 
-            await AppProperties.Replace(MENU_ITEMS, menuItems);
+            await AppProperties.Replace(MENU_ITEMS, MenuItems);
 
             await AppProperties.Replace(SR_ACCESS, SafetyRouteAccess);
         }
