@@ -411,6 +411,11 @@ namespace Alteza.Mobile.Cross.ViewModels
             {
                 if (e.CommandResponse.Source == SourceAction.ExecuteCommand)
                 {
+                    if (!IsRunningCommand && CommandStep != CommandStep.RetryService)
+                    {
+                        return;
+                    }
+
                     SendInterrogationDto = e.CommandResponse;
                     // Set before branching because both ExecuteAction and RetrySatellite read
                     // IsRunningCommand. If it were false, both would do nothing.
