@@ -175,6 +175,7 @@ namespace Alteza.Mobile.Cross.ViewModels
                     CommandStep = CommandStep.TurnOffVehicle;
                     // Passes false, whereas the first send in ProcessTurnOff passes true.
                     await turnOffFacade.SendTurnOff(User.Security, sendCommand.Model, false);
+                    return;
                 }
                 else
                 {
@@ -186,7 +187,7 @@ namespace Alteza.Mobile.Cross.ViewModels
             {
                 CommandStep = CommandStep.Unblocked;
             }
-            // Reached on every path, so any later response has to set the flag again itself.
+            // Reached on every path that sends nothing further, so the command is no longer live.
             IsRunningCommand = false;
         }
 
@@ -239,17 +240,21 @@ namespace Alteza.Mobile.Cross.ViewModels
 
         private async void TurnOffFacade_OnResponseTurnOff(object sender, SendCommandDto e)
         {
-            // Set so that ExecuteActionSatellite's check on IsRunningCommand sees the command as
-            // live; a valid response clears it again right after.
-            IsRunningCommand = true;
-            if (e.IsValid)
+            try
             {
-                IsRunningCommand = false;
-                CommandStep = CommandStep.TurnOffVehicleExecute;
+                if (e.IsValid)
+                {
+                    IsRunningCommand = false;
+                    CommandStep = CommandStep.TurnOffVehicleExecute;
+                }
+                else
+                {
+                    await RetrySatellite(e);
+                }
             }
-            else
+            catch (Exception ex)
             {
-                await RetrySatellite(e);
+                SendException(ex, true);
             }
         }
 
