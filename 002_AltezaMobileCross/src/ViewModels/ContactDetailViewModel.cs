@@ -120,23 +120,29 @@ namespace Alteza.Mobile.Cross.ViewModels
     {
       AnalyticsSendEvent(Trace.Action, nameof(VisitFacebook));
 
-      // FirstOrDefault returns null when no entry has this type, so the Value read throws; the
+      // FirstOrDefault returns null when no entry has this type, so nothing is opened; the
       // same holds for the LinkedIn and YouTube handlers.
-      PhoneService.OpenUri(Contact.ContactDetail.ContactInformationModels.FirstOrDefault(x => x.Type == "FacebookUri").Value);
+      var link = Contact.ContactDetail.ContactInformationModels.FirstOrDefault(x => x.Type == "FacebookUri");
+      if (link != null)
+        PhoneService.OpenUri(link.Value);
     }
 
     private void VisitLinkedin()
     {
       AnalyticsSendEvent(Trace.Action, nameof(VisitLinkedin));
 
-      PhoneService.OpenUri(Contact.ContactDetail.ContactInformationModels.FirstOrDefault(x => x.Type == "Linkedin").Value);
+      var link = Contact.ContactDetail.ContactInformationModels.FirstOrDefault(x => x.Type == "Linkedin");
+      if (link != null)
+        PhoneService.OpenUri(link.Value);
     }
 
     private void VisitYoutube()
     {
       AnalyticsSendEvent(Trace.Action, nameof(VisitYoutube));
 
-      PhoneService.OpenUri(Contact.ContactDetail.ContactInformationModels.FirstOrDefault(x => x.Type == "YoutubeUri").Value);
+      var link = Contact.ContactDetail.ContactInformationModels.FirstOrDefault(x => x.Type == "YoutubeUri");
+      if (link != null)
+        PhoneService.OpenUri(link.Value);
     }
   }
 }
