@@ -87,7 +87,7 @@ namespace Alteza.Mobile.Cross.ViewModels
             Filter = filterDto;
 
             // Groups and States stay null when offline or when navigationData is not a FilterDto;
-            // the commands below use them without null checks.
+            // most commands below use them without null checks.
             Groups = await locationService.GetGroups(User.Security, User.CustomerId);
             States = await locationService.GetVehicleStates();
 
@@ -160,7 +160,7 @@ namespace Alteza.Mobile.Cross.ViewModels
     /// </summary>
     private void ClearFilterCmd()
     {
-      foreach (var item in Groups)
+      foreach (var item in Groups ?? Enumerable.Empty<GroupModel>())
       {
         if (item.SelectAll)
         {
@@ -172,7 +172,7 @@ namespace Alteza.Mobile.Cross.ViewModels
         }
       }
 
-      foreach (var item in States)
+      foreach (var item in States ?? Enumerable.Empty<StateModel>())
       {
         item.IsChecked = true;
       }
