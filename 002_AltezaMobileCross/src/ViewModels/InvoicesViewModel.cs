@@ -201,9 +201,12 @@ namespace Alteza.Mobile.Cross.ViewModels
                         {
                             Invoices = Account.Invoices;
                         }
-                        // When the account has no invoice list, Invoices keeps its previous value.
-                        // If nothing was ever loaded it is still null, Any() throws, and the catch
-                        // sets Error.
+                        else
+                        {
+                            Invoices = new ObservableCollection<InvoiceModel>();
+                        }
+                        // When the account has no invoice list, Invoices becomes an empty list so
+                        // the empty state is shown.
                         HasInvoices = Invoices.Any();
                     }
                     // Any earlier checkbox selection is dropped on reload, so the pay state and
@@ -371,8 +374,8 @@ namespace Alteza.Mobile.Cross.ViewModels
             {
                 await ShowProgressDialog();
                 IsRefreshing = true;
-                await LoadContent();
                 Error = false;
+                await LoadContent();
             }
             catch (Exception ex)
             {
