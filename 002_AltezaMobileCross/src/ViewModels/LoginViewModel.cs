@@ -242,12 +242,19 @@ namespace Alteza.Mobile.Cross.ViewModels
         }
 
         /// <summary>
-        /// async void with no catch: an exception thrown after the first await is not handled here
-        /// and can end the process.
+        /// async void: an exception thrown by the service call is reported here and not
+        /// rethrown.
         /// </summary>
         private async void DeleteSession()
         {
-            await userService.DeleteSessionUser(CrossDeviceInfo.Current.Id);
+            try
+            {
+                await userService.DeleteSessionUser(CrossDeviceInfo.Current.Id);
+            }
+            catch (Exception ex)
+            {
+                SendException(ex, false);
+            }
         }
 
         /// <summary>
