@@ -27,6 +27,7 @@ namespace Alteza.Mobile.Cross.ViewModels
         private FilterDto filter;
         private bool notFound;
         private System.Diagnostics.Stopwatch realTimeStopwatch;
+        private bool realTimeTimerStarted;
 
         #endregion Private
 
@@ -257,20 +258,30 @@ namespace Alteza.Mobile.Cross.ViewModels
         private void CheckRealTime()
         {
             // The tick handler runs every 30 seconds for as long as it returns true. It always
-            // returns true, so each call to this method adds another repeating timer.
+            // returns true, so the repeating timer is started only once per view model.
+            if (realTimeTimerStarted)
+                return;
+            realTimeTimerStarted = true;
             Device.StartTimer(new TimeSpan(0, 0, 30), () =>
             {
                 if (User != null && User.Preferences.IsRealTime)
                 {
-                    // The reload runs on a task outside the timer callback, so the callback
-                    // returns at once. Exceptions from the reload are not observed here.
-                    Task.Factory.StartNew(async () =>
+                    // The reload is queued on the main thread, so the callback returns at once.
+                    // Exceptions from the reload are reported.
+                    Device.BeginInvokeOnMainThread(async () =>
                     {
-                        // The reload only runs when no location update has restarted the stopwatch
-                        // for over 30 seconds. While updates keep arriving, the pins move from
-                        // those updates alone.
-                        if (realTimeStopwatch.ElapsedMilliseconds > 30000)
-                            await LoadVehicles();
+                        try
+                        {
+                            // The reload only runs when no location update has restarted the stopwatch
+                            // for over 30 seconds. While updates keep arriving, the pins move from
+                            // those updates alone.
+                            if (realTimeStopwatch.ElapsedMilliseconds > 30000)
+                                await LoadVehicles();
+                        }
+                        catch (Exception ex)
+                        {
+                            SendException(ex);
+                        }
                     });
                 }
 
