@@ -24,7 +24,7 @@ namespace Alteza.Mobile.Cross.ViewModels
         {
             PaymentMethodsService = paymentMethodsService;
             // Runs as fire-and-forget from the constructor, so PaymentMethods is null until the
-            // service replies, and any exception is not caught here.
+            // service replies, and stays null if loading fails.
             Initialize();
         }
         #endregion
@@ -32,7 +32,14 @@ namespace Alteza.Mobile.Cross.ViewModels
         #region Functions
         private async void Initialize()
         {
-            PaymentMethods = await PaymentMethodsService.GetPaymentMethods();
+            try
+            {
+                PaymentMethods = await PaymentMethodsService.GetPaymentMethods();
+            }
+            catch
+            {
+                // Leave PaymentMethods unset when the service cannot be reached.
+            }
         }
         #endregion
     }
