@@ -200,9 +200,11 @@ namespace Alteza.Mobile.Cross.ViewModels
                     AnalyticsSendEvent(Trace.ButtonTapEvent, "SaveChanges");
                     await ShowProgressDialog();
                     if (await preferenceService.SavePreferenceUser(User.Security, CreateDto()))
+                    {
                         SaveChangesLocal();
-                    // The success dialog is shown even when the server returns false.
-                    DialogService.ShowDialog(TranslateService.Get("strSaveSuccessful"), "");
+                        // The success dialog is shown only when the server accepts the save.
+                        DialogService.ShowDialog(TranslateService.Get("strSaveSuccessful"), "");
+                    }
                 }
                 else
                 {
