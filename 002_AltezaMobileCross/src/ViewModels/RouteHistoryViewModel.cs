@@ -67,8 +67,8 @@ namespace Alteza.Mobile.Cross.ViewModels
                     TitleRouteHistory = $"{TranslateService.Get("strRoutes")} {Vehicle.ServiceCode}";
                     // Both ends are set to today, so the first search covers just the current day
                     // rather than the 180-day default from the constructor.
-                    LastDateStartRoute = DateTime.UtcNow;
-                    LastDateEndRoute = DateTime.UtcNow;
+                    LastDateStartRoute = DateTime.Now;
+                    LastDateEndRoute = DateTime.Now;
                     ApplySearch();
                 }
 
