@@ -291,9 +291,14 @@ namespace Alteza.Mobile.Cross.ViewModels.SafetyRoute
 
         private bool ValidateDataDriver()
         {            
-            // Puts the "+code " prefix back on each call. Running this twice without
-            // ValidateJourneyConfig in between doubles the prefix, and a null telephone throws.
-            Configuration.DriverTelephone = "+" + SelectedCountry.CountryCode + " " + Configuration.DriverTelephone.Trim();
+            // Puts the "+code " prefix back on each call, first dropping one left by an earlier
+            // call, and a null telephone throws.
+            var telephone = Configuration.DriverTelephone.Trim();
+            if (telephone.StartsWith("+") && telephone.IndexOf(" ") > 0)
+            {
+                telephone = telephone.Substring(telephone.IndexOf(" ") + 1).Trim();
+            }
+            Configuration.DriverTelephone = "+" + SelectedCountry.CountryCode + " " + telephone;
 
             return true;
         }
