@@ -548,7 +548,7 @@ namespace Alteza.Mobile.Cross.ViewModels.SafetyRoute
                     {
                         this.AnalyticsSendEvent(Trace.Action, "ActivationFromNotification", new Dictionary<string, string>
                         {
-                            { "SERVICECODE", this.configuration.PhysicalId }
+                            { "SERVICECODE", notification.DataOption["id"].ToString() }
                         });
  
                         var serviceCode = notification.DataOption["id"].ToString();
