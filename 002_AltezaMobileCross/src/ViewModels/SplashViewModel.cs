@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 using Alteza.Mobile.Cross.Core.ViewModels.Base;
 using Alteza.Mobile.Cross.Enum;
@@ -62,9 +63,9 @@ namespace Alteza.Mobile.Cross.ViewModels
             if (NetworkService.IsNetworkAvailable)
             {
                 string appServerVersion = await preferenceService.GetAppVersion(os);
-                // Versions are compared as doubles, so "1.10" is read as 1.1 and counts as lower
+                // Versions are compared part by part as integers, so "1.10" counts as higher
                 // than "1.9"; any text that does not parse throws and ends in SendException.
-                if (!String.IsNullOrEmpty(appServerVersion) && Double.Parse(appServerVersion) > Double.Parse(appLocalVersion))
+                if (!String.IsNullOrEmpty(appServerVersion) && CompareVersions(appServerVersion, appLocalVersion) > 0)
                 {
                     // Postponing only closes the dialog, and startup carries on either way.
                     if (await DialogService.ShowConfirm(TranslateService.Get("strNewVersionAvailable"), TranslateService.Get("strNewVersion"), TranslateService.Get("strUpdate"), TranslateService.Get("strPostpone")))
@@ -80,6 +81,20 @@ namespace Alteza.Mobile.Cross.ViewModels
             {
                 ToastService.ShortAlert(TranslateService.Get("strOffline"));
             }
+        }
+
+        private static int CompareVersions(string a, string b)
+        {
+            string[] x = a.Split('.');
+            string[] y = b.Split('.');
+            for (int i = 0; i < Math.Max(x.Length, y.Length); i++)
+            {
+                int p = i < x.Length ? int.Parse(x[i], CultureInfo.InvariantCulture) : 0;
+                int q = i < y.Length ? int.Parse(y[i], CultureInfo.InvariantCulture) : 0;
+                if (p != q)
+                    return p.CompareTo(q);
+            }
+            return 0;
         }
         #endregion
     }
