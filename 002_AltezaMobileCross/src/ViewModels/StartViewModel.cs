@@ -74,7 +74,7 @@ namespace Alteza.Mobile.Cross.ViewModels
             {
                 await ShowProgressDialog();
                 //obtengo el contacto para obtener el correo
-                Contact = contactService.GetContactAsync(1).Result;
+                Contact = await contactService.GetContactAsync(1);
 
                 //abrir servicio
                 PhoneService.SendEmail(AppResources.strEmailContact, "", false,
