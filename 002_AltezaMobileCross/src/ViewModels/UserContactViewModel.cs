@@ -120,6 +120,7 @@ namespace Alteza.Mobile.Cross.ViewModels
 
         async Task SaveContactCmd()
         {
+            string localPhone = null;
             try
             {
                 // Nothing happens unless ValidateUserContact has found both name and phone filled.
@@ -128,8 +129,8 @@ namespace Alteza.Mobile.Cross.ViewModels
                     await ShowProgressDialog();
 
                     // This rewrites Contact.Phone in place before the service call; if saving
-                    // fails the model already holds the prefixed number, and a second save would
-                    // prefix it again.
+                    // fails the local number is put back, so a second save prefixes it only once.
+                    localPhone = Contact.Phone;
                     Contact.Phone = "+" + SelectedCountry.CountryCode + " " + Contact.Phone.Trim();
                     
                     var isComplete = false;
@@ -154,6 +155,8 @@ namespace Alteza.Mobile.Cross.ViewModels
             }
             catch (Exception ex)
             {
+                if (localPhone != null)
+                    Contact.Phone = localPhone;
                 SendException(ex, ExceptionCode.ERROR_CREATE_CONTACT, true);
             }
             finally
@@ -165,9 +168,9 @@ namespace Alteza.Mobile.Cross.ViewModels
         }
         public void ValidateUserContact()
         {
-            // Contact is null when Initialize ran offline, so this would throw then.
-            IsEnableUserContactConfig = !string.IsNullOrEmpty(Contact.Phone) &&
-                !string.IsNullOrEmpty(Contact.Name);
+            // Contact is null when Initialize ran offline, so it counts as incomplete then.
+            IsEnableUserContactConfig = !string.IsNullOrEmpty(Contact?.Phone) &&
+                !string.IsNullOrEmpty(Contact?.Name);
         }
         #endregion
     }
