@@ -651,9 +651,8 @@ namespace Alteza.Mobile.Cross.ViewModels
                     // update are lost except the safety route handled below.
                     Event = e;
                     // When the update carries no safety route, the previously held one is kept;
-                    // when it carries one, a new empty SafetyRouteModel is assigned instead of the
-                    // incoming one.
-                    Event.SafetyRoute = e.SafetyRoute == null ? safeties : new Model.SafetyRoute.SafetyRouteModel();
+                    // when it carries one, the incoming one is used.
+                    Event.SafetyRoute = e.SafetyRoute == null ? safeties : e.SafetyRoute;
                     VehicleDetail.Event = Event;
                     SafetyRouteContext.VehicleSource = VehicleDetail;
                     await MapView.Initialize(new Model.Dto.MapDto(ActionMap.Update, e));
