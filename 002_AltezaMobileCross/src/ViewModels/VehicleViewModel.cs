@@ -48,6 +48,7 @@ namespace Alteza.Mobile.Cross.ViewModels {
         bool isFeedback;
         bool isRunningCommand;
         bool isVisibleOptions;
+        bool noSignalTimerStarted;
         bool notFound;
         bool showWarning;
         ObservableCollection<EventModel> vehiclesSource;
@@ -660,8 +661,10 @@ namespace Alteza.Mobile.Cross.ViewModels {
         /// </summary>
         private void UpdateNoSignalVehicles() {
             // Device.StartTimer keeps firing every 30 minutes for as long as the callback returns
-            // true, which it always does. Each call to OnAppearing without selected filters
-            // registers another timer, so several reloads can run side by side.
+            // true, which it always does. Only the first call registers the timer, so later calls
+            // to OnAppearing do not add another one.
+            if (noSignalTimerStarted) return;
+            noSignalTimerStarted = true;
             Device.StartTimer(TimeSpan.FromMinutes(30), () => {
                 // The timer callback runs on the UI thread. StartNew moves the reload off it, and
                 // the callback returns true without awaiting the reload. Because StartNew is given
