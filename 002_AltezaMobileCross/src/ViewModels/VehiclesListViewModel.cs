@@ -152,6 +152,7 @@ namespace Alteza.Mobile.Cross.ViewModels
             SafetyRouteFilters();
 
             HasVehicles = VehiclesSource.Any();
+            CanSelect = VehiclesSource.Any(p => p.IsChecked == true);
         }
 
         /// <summary>
@@ -162,10 +163,9 @@ namespace Alteza.Mobile.Cross.ViewModels
         {
             if (parentViewModel != null && parentViewModel is SafetyRouteConfigurationViewModel)
             {
-                // FindAll dereferences Event.SafetyRoute, so a vehicle without it throws;
-                // GetVehicles then reports the error and the list stays unfiltered.
+                // A vehicle without Event.SafetyRoute data has no active safe-route service.
                 VehiclesSource = new ObservableCollection<VehicleListModel>(VehiclesSource.ToList()
-                                     .FindAll(p => p.Event.SafetyRoute.ActiveService == false && p.Event.State != VehicleState.Moving));
+                                     .FindAll(p => (p.Event.SafetyRoute == null || p.Event.SafetyRoute.ActiveService == false) && p.Event.State != VehicleState.Moving));
             }
         }
 
