@@ -45,10 +45,10 @@ namespace Alteza.Mobile.Cross.Views.SafetyRoute
             {
                 ((Entry)sender).Text = e.OldTextValue;
             }
-            // Validation runs only when the page is bound to a SafetyRouteSafeWordViewModel.
-            if (BindingContext is SafetyRouteSafeWordViewModel editPageViewModel)
+            // Validation runs only when the page is bound to a SafetyRouteJourneyConfigViewModel.
+            if (BindingContext is SafetyRouteJourneyConfigViewModel editPageViewModel)
             {
-                editPageViewModel.ValidateSafeWord();
+                editPageViewModel.ValidateJourneyConfig();
             }
         }
 
