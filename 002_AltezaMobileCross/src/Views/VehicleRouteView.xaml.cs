@@ -107,7 +107,6 @@ namespace Alteza.Mobile.Cross.Views
                 BackgroundColor = GetResource<Color>("colorSecondary")
             };
             Grid.SetRow(eventGrid, 2);
-            eventGrid.SetBinding(BindingContextProperty, "Event");
             AddFrameSwipes(eventGrid);
             var eventHeader = new Grid();
             eventHeader.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
@@ -130,6 +129,7 @@ namespace Alteza.Mobile.Cross.Views
             eventDate.SetBinding(Label.TextProperty, new Binding("Date", converter: GetResource<IValueConverter>("DateUserPreferencesConverter")));
             eventHeader.Children.Add(eventDate);
             var eventStack = new StackLayout();
+            eventStack.SetBinding(BindingContextProperty, "Event");
             eventStack.Children.Add(eventHeader);
             eventGrid.Children.Add(eventStack);
             mainGrid.Children.Add(eventGrid);
