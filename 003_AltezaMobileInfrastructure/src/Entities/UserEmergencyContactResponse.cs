@@ -70,7 +70,7 @@ namespace Alteza.Mobile.Infrastructure.Entities
 
             // Equality looks only at Phone1, so two contacts with the same first phone count as
             // duplicates even if their names differ.
-            return Phone1.Equals(other.Phone1);
+            return string.Equals(Phone1, other.Phone1);
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace Alteza.Mobile.Infrastructure.Entities
         {
             // The hash uses Phone1 so that it stays consistent with Equals, which keeps sets and
             // dictionary lookups right.
-            return Phone1.GetHashCode();
+            return Phone1 == null ? 0 : Phone1.GetHashCode();
         }
 
         #endregion
