@@ -396,7 +396,7 @@ namespace Alteza.Mobile.Infrastructure
                             // Some services return the JSON as a quoted JSON string. Unwrapping it
                             // once first means the inner text can be parsed as T, for example
                             // "\"[1]\"" becomes "[1]" and then [1].
-                            if(!string.IsNullOrEmpty(resultString)&& resultString.StartsWith("\""))
+                            if(typeof(T) != typeof(string) && !string.IsNullOrEmpty(resultString)&& resultString.StartsWith("\""))
                             {
                                 resultString = JsonConvert.DeserializeObject<string>(resultString);
                             }
