@@ -206,10 +206,9 @@ namespace Alteza.Mobile.Infrastructure.Repositories.Command
                 throw response.Exception;
             }
 
-            // The mapped result is discarded, and callers always receive an empty
-            // CommandResultModel.
-            MapperCommand.ConvertModelToCommandModel(response.Data ?? new TurnOnResponse());
-            return Task.FromResult(new CommandResultModel());
+            // A missing body is mapped from a default TurnOnResponse, so callers get a result
+            // object rather than null.
+            return Task.FromResult(MapperCommand.ConvertModelToCommandModel(response.Data ?? new TurnOnResponse()));
         }
 
         public Task<CommandResultModel> TurnOffSatellite(SecurityModel security, string serviceCode)
