@@ -141,6 +141,7 @@ namespace Alteza.Mobile.Infrastructure.Repositories.RealTime
 
         private Task SubscribeAlarmNew()
         {
+            this.hubConnection.Remove("ReceiveMessage");
             this.hubConnection.On<object>("ReceiveMessage", response =>
             {
                 try
@@ -161,6 +162,7 @@ namespace Alteza.Mobile.Infrastructure.Repositories.RealTime
 
         private Task SubscribeAlarmUpdate()
         {
+            this.hubConnection.Remove("ReceiveAttendMessage");
             this.hubConnection.On<object>("ReceiveAttendMessage", response =>
             {
                 try
