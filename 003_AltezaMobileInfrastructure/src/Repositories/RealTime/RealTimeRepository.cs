@@ -43,11 +43,12 @@ namespace Alteza.Mobile.Infrastructure.Repositories.RealTime
         public bool IsConnected => hubConnection.State != HubConnectionState.Disconnected;
         /// <summary>
         /// Registers the handler before starting, so no changedLocation message arriving right
-        /// after start is lost. Each call adds another handler, so calling Connect twice raises
-        /// OnUpdateLocation twice per message.
+        /// after start is lost. Each call replaces the handler, so OnUpdateLocation is raised once
+        /// per message however often Connect runs.
         /// </summary>
         public async Task Connect()
         {
+            hubConnection.Remove("changedLocation");
             hubConnection.On<string>("changedLocation", (response) =>
             {
                 // A malformed payload is logged and dropped so one bad message does not break the
@@ -133,7 +134,7 @@ namespace Alteza.Mobile.Infrastructure.Repositories.RealTime
                                 // reconnects from many clients.
                                 await Task.Delay((new Random()).Next(0, 30) * 1000);
 
-                                await Connect();
+                                await hubConnection.StartAsync();
 
                             }
                             catch
