@@ -34,7 +34,7 @@ namespace Alteza.Mobile.Infrastructure.Repositories.Security
         public Task<Authorization> GetTokenKeyCloak(LoginModel model)
         {
             var timeout = TimeSpan.FromSeconds(2);
-            var fields = "client_id=YOUR_CLIENT_ID&grant_type=password&password=" + model.Password + "&username=" + model.UserName;
+            var fields = "client_id=YOUR_CLIENT_ID&grant_type=password&password=" + Uri.EscapeDataString(model.Password) + "&username=" + Uri.EscapeDataString(model.UserName);
             var response = HttpService.PostRequestCustom<KeyCloakResponse>(this.urlKeyCloak, fields, timeout).Result;
             if (response.IsException)
             {
