@@ -33,7 +33,7 @@ namespace Alteza.Mobile.Infrastructure.Repositories.VehicleRoute
         /// out. A transport failure is thrown again, while an empty result gives null rather than
         /// an empty list.
         /// </summary>
-        public Task<List<VehicleRouteEventModel>> GetCurrentDayVehicle(SecurityModel security, VehicleRouteDto vehicleRoute)
+        public async Task<List<VehicleRouteEventModel>> GetCurrentDayVehicle(SecurityModel security, VehicleRouteDto vehicleRoute)
         {
             List<VehicleRouteEventModel> vehicleRouteEvent = null;
             var headers = new Dictionary<string, string>
@@ -42,13 +42,13 @@ namespace Alteza.Mobile.Infrastructure.Repositories.VehicleRoute
             };
             // The values are put into the query without escaping, so a plate or date containing
             // '&', '?' or spaces changes the request.
-            var responseDeserialize = HttpService.Get<List<List<VehicleRouteResponse>>>($"{this.uriVehicleRouteManagement}/Reports/GenerarReporteConsolidadoDiaActual?placa={vehicleRoute.ServiceCode}&fecha={vehicleRoute.Date}&diferencia={vehicleRoute.Difference}", headers).Result;
+            var responseDeserialize = await HttpService.Get<List<List<VehicleRouteResponse>>>($"{this.uriVehicleRouteManagement}/Reports/GenerarReporteConsolidadoDiaActual?placa={vehicleRoute.ServiceCode}&fecha={vehicleRoute.Date}&diferencia={vehicleRoute.Difference}", headers).ConfigureAwait(false);
             if (responseDeserialize.IsException)
                 throw responseDeserialize.Exception;
             if (responseDeserialize.Data != null && responseDeserialize.Data.Any())
                 vehicleRouteEvent = MapperVehicleRoutes.MapToEntity(responseDeserialize.Data.FirstOrDefault());
 
-            return Task.FromResult(vehicleRouteEvent);
+            return vehicleRouteEvent;
         }
     }
 }
