@@ -30,7 +30,7 @@ namespace Alteza.Mobile.Model.Alarm
             get { return comment; }
             set
             {
-                if (value.Length <= 200)
+                if (value == null || value.Length <= 200)
                 {
                     SetPropertyValue(ref comment, value);
                 }
