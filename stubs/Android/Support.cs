@@ -139,7 +139,6 @@ namespace AndroidX.Core.App
 {
     public static class ActivityCompat
     {
-        private static readonly HashSet<string> denied = new HashSet<string>();
         private static readonly HashSet<string> neverAsked = new HashSet<string>();
 
         /// <summary>
@@ -159,11 +158,7 @@ namespace AndroidX.Core.App
             dialog.SetTitle("Permission");
             dialog.SetMessage(string.Join(", ", permissions));
             dialog.AddButton("Allow", () => activity.OnRequestPermissionsResult(requestCode, permissions, permissions.Select(p => Permission.Granted).ToArray()));
-            dialog.AddButton("Deny", () =>
-            {
-                denied.UnionWith(permissions);
-                activity.OnRequestPermissionsResult(requestCode, permissions, refused);
-            });
+            dialog.AddButton("Deny", () => activity.OnRequestPermissionsResult(requestCode, permissions, refused));
             dialog.AddButton("Don't ask again", () =>
             {
                 neverAsked.UnionWith(permissions);
@@ -172,9 +167,12 @@ namespace AndroidX.Core.App
             dialog.Show();
         }
 
-        /// <summary>True once the user has refused the permission and may still be asked.</summary>
+        /// <summary>
+        /// Asked after a refusal: true while the user may still be asked, false once the user has
+        /// chosen not to be asked again.
+        /// </summary>
         public static bool ShouldShowRequestPermissionRationale(Activity activity, string permission)
-            => denied.Contains(permission) && !neverAsked.Contains(permission);
+            => !neverAsked.Contains(permission);
     }
 }
 
