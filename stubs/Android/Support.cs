@@ -150,7 +150,7 @@ namespace AndroidX.Core.App
             var refused = permissions.Select(p => Permission.Denied).ToArray();
             if (permissions.All(neverAsked.Contains))
             {
-                activity.RunOnUiThread(() => activity.OnRequestPermissionsResult(requestCode, permissions, refused));
+                Looper.MainLooper.Post(() => activity.OnRequestPermissionsResult(requestCode, permissions, refused));
                 return;
             }
 
