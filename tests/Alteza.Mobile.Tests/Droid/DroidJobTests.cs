@@ -168,6 +168,13 @@ namespace Alteza.Mobile.Tests.Droid
                 host.AnswerDialog("Allow");
                 Assert.DoesNotContain(host.Dialogs, d => d.Title == "Permission");
                 Assert.Equal(before, Xamarin.Essentials.Share.Requests.Count);
+
+                // Refused for good: the request is not made again (the looper goes idle).
+                Xamarin.Essentials.Permissions.Denied = true;
+                host.Run(() => route.ShareCommand.Execute(null));
+                host.AnswerDialog("Don't ask again");
+                Assert.DoesNotContain(host.Dialogs, d => d.Title == "Permission");
+                Assert.Equal(before, Xamarin.Essentials.Share.Requests.Count);
             }
             finally
             {

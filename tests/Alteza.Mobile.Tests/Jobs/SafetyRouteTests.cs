@@ -285,6 +285,17 @@ namespace Alteza.Mobile.Tests.Jobs
                 Leave(host.Find<Entry>("TxtName"));
                 Type(host.Find<Entry>("TxtPhone"), "3151234567");
                 Leave(host.Find<Entry>("TxtPhone"));
+                // The first save fails on the server; saving again prefixes the number once.
+                JsonNode saved;
+                lock (Store)
+                {
+                    saved = Store.Data["contacts"];
+                    Store.Data["contacts"] = null;
+                }
+                host.Run(() => host.Find<Button>(T("strSave")).Command.Execute(null));
+                host.WaitForIdle();
+                lock (Store)
+                    Store.Data["contacts"] = saved;
                 host.Run(() => host.Find<Button>(T("strSave")).Command.Execute(null));
                 host.WaitForIdle();
                 lock (Store)

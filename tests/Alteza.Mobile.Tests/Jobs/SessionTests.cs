@@ -203,6 +203,19 @@ namespace Alteza.Mobile.Tests.Jobs
             Assert.Equal("quito", (string)Store.Sessions[Plugin.DeviceInfo.CrossDeviceInfo.Current.Id]["UserName"]);
             Assert.Equal(new[] { "quito_" + host.Run(() => Startup.Resolve<ITranslateService>().TwoLetterISOLanguageName) }, CrossAzurePushNotification.Current.Tags);
             Assert.True(host.Run(() => SharedData.SafetyRouteAccess.UserAccess));
+
+            // A password with characters that a form body escapes.
+            ChangeServer(s => s.User("quito")["password"] = "Quito&2024+%");
+            try
+            {
+                host.SignIn("quito", "Quito&2024+%");
+                Assert.IsType<HomeView>(Root);
+                Assert.True(host.Run(() => SharedData.SafetyRouteAccess.UserAccess));
+            }
+            finally
+            {
+                ChangeServer(s => s.User("quito")["password"] = "Quito2024");
+            }
         }
 
         [Fact]
