@@ -213,7 +213,7 @@ namespace Alteza.Mobile.Cross.Views
                 cell.View = pacView;
                 return cell;
             });
-            // The rows are InvoiceModel items; the cell of the .3 part is the one written for them.
+            // The rows are InvoiceModel items; CreateInvoiceCell builds the cell written for them.
             lstInvoices.ItemTemplate = new DataTemplate(CreateInvoiceCell);
 
             var errorView = new Controls.Views.ErrorView

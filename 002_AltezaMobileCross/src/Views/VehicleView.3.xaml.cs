@@ -1,6 +1,0 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-namespace Alteza.Mobile.Cross.Views {
-    public partial class VehicleView : ContentPage {
-    }
-}
