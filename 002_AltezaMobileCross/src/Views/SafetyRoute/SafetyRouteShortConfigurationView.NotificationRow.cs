@@ -7,7 +7,7 @@ namespace Alteza.Mobile.Cross.Views.SafetyRoute
 {
     public partial class SafetyRouteShortConfigurationView : ContentPage
     {
-        private sealed partial class bc
+        private sealed partial class NotificationRowTemplate
         {
             internal object LoadDataTemplate()
             {

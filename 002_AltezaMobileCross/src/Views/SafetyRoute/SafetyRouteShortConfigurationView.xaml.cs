@@ -10,12 +10,12 @@ namespace Alteza.Mobile.Cross.Views.SafetyRoute
         public SafetyRouteShortConfigurationView()
         {
             InitializeComponent();
-            // The notification row is built by bc (the .3 part), which looks resources up from the
-            // page outward.
-            lstNotifications.ItemTemplate = new DataTemplate(new bc { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
+            // The notification row is built by NotificationRowTemplate, which looks resources up
+            // from the page outward.
+            lstNotifications.ItemTemplate = new DataTemplate(new NotificationRowTemplate { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
         }
 
-        private sealed partial class bc
+        private sealed partial class NotificationRowTemplate
         {
             internal SafetyRouteShortConfigurationView root;
             internal object[] parentValues;
