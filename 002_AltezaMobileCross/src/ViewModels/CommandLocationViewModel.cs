@@ -132,8 +132,7 @@ namespace Alteza.Mobile.Cross.ViewModels
 
         public CommandLocationViewModel(ISynchronizedService synchronizedService)
         {
-            // Caps how many interrogations are allowed. Note that the retry prompt passes its own
-            // literal 30 and does not read this value.
+            // Caps how many interrogations are allowed; the retry prompt shows it.
             AllowedInterrogate = 30;
 
             this.synchronizedService = synchronizedService;
@@ -355,8 +354,8 @@ namespace Alteza.Mobile.Cross.ViewModels
                 if (NetworkService.IsNetworkAvailable)
                 {
                     // The first placeholder is the number of interrogations the server reports as
-                    // remaining; the second is a fixed 30.
-                    var messageRetry = string.Format(TranslateService.Get("strMessageReintentSatellite"), SendInterrogationDto.CommandResult.InterrogationsAvailable, 30);
+                    // remaining; the second is the number allowed.
+                    var messageRetry = string.Format(TranslateService.Get("strMessageReintentSatellite"), SendInterrogationDto.CommandResult.InterrogationsAvailable, AllowedInterrogate);
 
                     var result = await DialogService.ShowConfirm(messageRetry, TranslateService.Get("strTitleMessageReintentSatellite"), "Yes", "No");
 
