@@ -572,7 +572,7 @@ namespace Alteza.Mobile.Cross.Services.Vehicle
             {
                 if (User != null && User.Preferences != null && User.Preferences.IsRealTime)
                 {
-                    var task = Task.Factory.StartNew(async () =>
+                    Task.Factory.StartNew(async () =>
                     {
                         if (!IsRealTimeConnected)
                         {
