@@ -280,18 +280,6 @@ namespace Alteza.Mobile.Cross.Services.Vehicle
                 switch (sourceAction)
                 {
                     case SourceAction.Safety:
-                        {
-                            if (command != null)
-                            {
-                                if (command.CancellationTokenSource != null && !command.CancellationTokenSource.IsCancellationRequested)
-                                {
-                                    command.CancellationTokenSource.Cancel();
-                                }
-                                CommandReceived.Remove(command);
-                            }
-                            OnEventUpdate?.Invoke(sender, ev);
-                            break;
-                        }
                     case SourceAction.Events:
                     case SourceAction.Home:
                     case SourceAction.NotClassified:
@@ -306,6 +294,11 @@ namespace Alteza.Mobile.Cross.Services.Vehicle
                                     command.CancellationTokenSource.Cancel();
                                 }
                                 CommandReceived.Remove(command);
+                            }
+                            // The Safety view is told of every reply; the others only of a reply
+                            // to their pending command.
+                            if (command != null || sourceAction == SourceAction.Safety)
+                            {
                                 OnEventUpdate?.Invoke(sender, ev);
                             }
                             break;
