@@ -134,7 +134,7 @@ namespace Alteza.Mobile.Infrastructure.Repositories.RealTime
                                 // reconnects from many clients.
                                 await Task.Delay((new Random()).Next(0, 30) * 1000);
 
-                                await hubConnection.StartAsync();
+                                await Connect();
 
                             }
                             catch
