@@ -160,6 +160,7 @@ namespace Alteza.Mobile.Cross.ViewModels
 						if (!string.IsNullOrEmpty(payment.ProcessUrl))
 						{
 							await NavigationService.NavigateTo<PlaceToPayViewModel>(payment.ProcessUrl);
+							InvoiceDetail.Invoice.IsPending = true;
 						}
 						else
 						{
@@ -184,9 +185,6 @@ namespace Alteza.Mobile.Cross.ViewModels
 			finally
 			{
 				HideProgressDialog();
-				// Runs in finally, so the invoice is marked pending after any attempt, including
-				// failures and offline.
-				InvoiceDetail.Invoice.IsPending = true;
 			}
 		}
 

@@ -134,6 +134,22 @@ namespace Alteza.Mobile.Tests.Jobs
             Tap(host.Run(() => host.CurrentPage.Descendants().OfType<Image>().Single(i => i.GestureRecognizers.Count > 0)));
             Assert.Equal(host.Url + "/placetopay/web/", Browser.Opened.Last());
 
+            // Paid meanwhile: the server's refusal opens no payment, so the invoice is not left pending.
+            try
+            {
+                Paid(50001);
+                host.Run(() => host.Find<Button>(T("strPayInvoice")).Command.Execute(null));
+                host.WaitUntil(() => host.Dialogs.Count > 0);
+                Assert.Equal("No hay facturas pendientes por pagar", host.Run(() => host.Dialogs.Last().Message));
+                host.AnswerDialog(T("strAccept"));
+                host.WaitUntil(() => !Progress);
+                Assert.True(host.Run(() => host.Find<Button>(T("strPayInvoice")).IsVisible));
+            }
+            finally
+            {
+                Unpaid(50001);
+            }
+
             Press(host.Find<Button>(T("strPayInvoice")));
             host.WaitUntil(() => host.CurrentPage is PlaceToPayView && !Progress);
             var session = Session(host.Find<WebView>());
