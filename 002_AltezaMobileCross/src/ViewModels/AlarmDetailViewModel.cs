@@ -454,11 +454,16 @@ namespace Alteza.Mobile.Cross.ViewModels
         }
 
         /// <summary>
-        /// Any status other than New hides the attend button. The alarm data is only updated when
-        /// the screen was opened from a notification.
+        /// Only updates for the shown alarm count. Any status other than New hides the attend
+        /// button. The alarm data is only updated when the screen was opened from a notification.
         /// </summary>
         private void RealTimeAlarmService_OnEventAlarmUpdate(object sender, AlarmAttendMessage e)
         {
+            if (AlarmDetailV2?.Detail.Alarms.Any(a => Guid.TryParse(a.AlarmId, out var id) && e.Alarms.Contains(id)) != true)
+            {
+                return;
+            }
+
             IsVisibleButton = e.Status.Status == AlarmStatus.New;
             if (IsNotification)
             {

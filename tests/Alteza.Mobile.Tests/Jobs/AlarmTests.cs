@@ -176,6 +176,14 @@ namespace Alteza.Mobile.Tests.Jobs
             Assert.NotNull(host.Find<Label>(description));
             Assert.True(host.Run(() => Visible(AttendButton())));
 
+            // Another alarm attended meanwhile leaves this one as it is (an alarm pushed after it
+            // tells that its message has come).
+            var other = Raise("JKL012", NewDescription());
+            Http.PostAsJsonAsync(host.Url + "/alarm/api/v2/Alarm/attend", new { Alarms = new[] { new { AlarmId = other } }, Comment = "Otra", UserName = "auxiliar" }).Result.EnsureSuccessStatusCode();
+            Push("GHI789");
+            host.WaitForIdle();
+            Assert.True(host.Run(() => host.Find<Label>("auxiliar") == null && Visible(AttendButton())));
+
             // Another user attends it: the open detail shows who, and attending is no longer offered.
             var answer = Http.PostAsJsonAsync(host.Url + "/alarm/api/v2/Alarm/attend", new { Alarms = new[] { new { AlarmId = id } }, Comment = "En camino", UserName = "auxiliar" }).Result;
             answer.EnsureSuccessStatusCode();
