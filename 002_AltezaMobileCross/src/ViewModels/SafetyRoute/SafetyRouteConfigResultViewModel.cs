@@ -94,8 +94,6 @@ namespace Alteza.Mobile.Cross.ViewModels.SafetyRoute
         /// <returns>Task.</returns>
         public override async Task Initialize(object navigationData)
         {
-            // No matching hide call is made in this class, so the dialog stays up until something
-            // else hides it.
             await ShowProgressDialog();
 
             if (navigationData != null)
@@ -105,6 +103,8 @@ namespace Alteza.Mobile.Cross.ViewModels.SafetyRoute
                     Configuration = route;
                 }
             }
+
+            HideProgressDialog();
         }
 
         #endregion Base Methods
