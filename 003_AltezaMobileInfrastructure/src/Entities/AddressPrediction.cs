@@ -22,7 +22,7 @@ namespace Alteza.Mobile.Infrastructure.Entities
         /// affecting serialization.
         /// </summary>
         [JsonProperty("structured_formatting")]
-        public List<StructuredFormatting> structuredFormatting { get; set; }
+        public StructuredFormatting structuredFormatting { get; set; }
 
         [JsonProperty("terms")]
         public List<TermResponse> Terms { get; set; }
