@@ -199,8 +199,7 @@ namespace Alteza.Mobile.Infrastructure.Repositories.Command
             {
                 { "Authorization", security.TokenJwt ?? "" }
             };
-            // Calls the same EncenderGPRS route as TurnOnGprs.
-            RestHttpResponse<TurnOnResponse> response = HttpService.Get<TurnOnResponse>($"{urlCommand}/Encendido/EncenderGPRS?placa={serviceCode}", headers, TimeSpan.FromSeconds(60)).Result;
+            RestHttpResponse<TurnOnResponse> response = HttpService.Get<TurnOnResponse>($"{urlCommand}/Encendido/EncenderSatelital?placa={serviceCode}", headers, TimeSpan.FromSeconds(60)).Result;
             if (response.IsException)
             {
                 throw response.Exception;
