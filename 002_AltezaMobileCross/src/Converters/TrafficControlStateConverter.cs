@@ -33,13 +33,13 @@ namespace Alteza.Mobile.Cross.Converters
                 {
                     result = "strStateAssigned";
                 }
-                else if (sValue.Contains("ON"))
-                {
-                    result = "strStateOnRoute";
-                }
                 else if (sValue.Contains("ARRIVED"))
                 {
                     result = "strStateArrivedLocation";
+                }
+                else if (sValue.Contains("ON"))
+                {
+                    result = "strStateOnRoute";
                 }
             }
             // No match, or a non-string value, asks for a translation of the empty key.
